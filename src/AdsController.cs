@@ -1,0 +1,145 @@
+using UnityEngine;
+using System.Collections;
+using Heyzap;
+using HeavyDutyInspector;
+
+public class AdsController : MonoSingleton<AdsController>
+{
+    #region ID
+    //https://dashboard.heyzap.com/
+    [Comment("Релизный пабликИД хейзапа", CommentType.Info)] [SerializeField] string _publisherIDRelease = "EMPTY";
+    [Comment("Тестовый пабликИД хейзапа", CommentType.Info)] [SerializeField] string _publisherIDTest = "EMPTY";
+    string _publisherID;
+    #endregion
+
+    public delegate void Callback(bool reward);
+
+    Callback _callback;
+    string _titleAdsNoAvailable;
+    string _messageAdsNoAvailable;
+    HZBannerShowOptions _showOptions;
+    bool _firstGameover;
+
+    #region Kechapps
+    float xPosKetchappSquare;
+    float yPosKetchappSquare;
+    #endregion
+
+    public bool NoAdsPurchased
+    {
+        get
+        {
+            // Ads count as removed only while the store balance of the NO_ADS item is above zero.
+            return Soomla.Store.StoreInventory.GetItemBalance(StoreAssets.NO_ADS.ItemId) > 0;
+        }
+    }
+
+    public override void Init()
+    {
+        base.Init();
+
+        _titleAdsNoAvailable = string.Empty;
+        _messageAdsNoAvailable = "ADS NO AVAILABLE";
+
+        GetSquarePosition();
+        InitHeyzapAds();
+    }
+
+    public void InitHeyzapAds()
+    {
+    }
+
+    public void MediationTest()
+    {
+        HeyzapAds.ShowMediationTestSuite();
+    }
+
+    public void KetchappSquareShow()
+    {
+    }
+
+    public void KetchappSquareHide()
+    {
+    }
+
+    void GetSquarePosition()
+    {
+    }
+
+    public void ReloadBanners()
+    {
+    }
+
+    IEnumerator DoReloadBanners()
+    {
+        yield return new WaitForSeconds(1.0f);
+
+        // The old banner is always destroyed after the one-second wait; a new one is shown only
+        // when ad removal was not bought.
+        HZBannerAd.Destroy();
+        if (!IAPController.NoAdsPurchased)
+        { 
+            _firstGameover = true;
+            HZBannerAd.ShowWithOptions(_showOptions);
+        }
+    }
+
+    void OnApplicationPause()
+    {
+    }
+
+    public void OnNoAds()
+    {
+    }
+
+    #region Inters
+    HZInterstitialAd.AdDisplayListener InterstitialListener = (string adState, string adTag) =>
+    {
+        Debug.Log("[HZInterstitialAd] adState = " + adState);
+        // Failures also trigger a fetch, so one failed display does not leave the next
+        // interstitial unrequested.
+        if (adState == "hide" || adState == "audio_finished" || adState == "failed")
+        {
+            // prefetch another interstitial so one is ready to show later
+            HZInterstitialAd.Fetch();
+        }
+    };
+
+    public void ShowInterstitial()
+    {
+    }
+    #endregion
+
+    #region Incen
+    // Show video and give reward
+    HZIncentivizedAd.AdDisplayListener IncentivizedListener = delegate (string adState, string adTag)
+    {
+        if (adState.Equals("incentivized_result_complete"))
+        {
+        }
+        if (adState.Equals("incentivized_result_incomplete"))
+        {
+        }
+    };
+
+    public bool CheckVideoReward()
+    {
+        // When no video is ready, a fetch starts and false is returned; a later call can then
+        // report true.
+        if (!HZIncentivizedAd.IsAvailable())
+        {
+            HZIncentivizedAd.Fetch();
+            return false;
+        }
+        return true;
+    }
+
+    public void ShowVideoReward()
+    {
+    }
+
+    public void ResultVideoReward()
+    {
+    }
+    #endregion
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ButtonHaptic : MonoBehaviour
+{
+
+    void OnClick()
+    {
+    }
+
+    private bool canPlay
+    {
+        get
+        {
+            if (false == this.enabled)
+                return false;
+
+            var button = this.GetComponent<UIButton>();
+            // The button counts as playable when this component is enabled and there is either no
+            // UIButton or an enabled one.
+            return null == button || button.isEnabled;
+        }
+    }
+}
