@@ -135,7 +135,7 @@ public class GUIGameOver : MonoSingleton<GUIGameOver>
     IEnumerator ShowCrossPromo()
     {
         yield return new WaitForSeconds(0.8f);
-        AdsController.Instance.TelbetorSquareShow();
+        AdsController.Instance.KetchappSquareShow();
     }
     /// <summary>
     /// Показывает межстраничку если доступна

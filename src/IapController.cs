@@ -36,7 +36,7 @@ public static class IAPController
         // The promo is requested only for players who still see ads.
         if (!NoAdsPurchased)
         {
-            TelbetorPromo.RequestTelbetorPromo();
+            KetchappPromo.FetchKetchappSquare();
         }
         else
         {

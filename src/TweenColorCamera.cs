@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Tweens the background colour of the camera on the same object.
+/// </summary>
+public class TweenColorCamera : UITweener
+{
+    public Color from = Color.white;
+    public Color to = Color.white;
+
+    Camera _camera;
+
+    Camera cachedCamera
+    {
+        get
+        {
+            if (_camera == null)
+                _camera = GetComponent<Camera>();
+            return _camera;
+        }
+    }
+
+    public Color value
+    {
+        get { return cachedCamera.backgroundColor; }
+        set { cachedCamera.backgroundColor = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = Color.Lerp(from, to, factor);
+    }
+}
