@@ -133,7 +133,9 @@ namespace Player
             GameObject fadeFront = Go("FadeFront", null, 500f, 500f);
             fadeFront.tag = "FadeFront";
             Add<tk2dUIMask>(fadeFront);
-            Add<BoxCollider2D>(fadeFront).size = new Vector2(1f, 0.06f);
+            BoxCollider2D frontLine = Add<BoxCollider2D>(fadeFront);
+            frontLine.size = new Vector2(1f, 0.06f);
+            frontLine.offset = new Vector2(0f, 0.04f);
             tk2dSprite fadeFrontBody = Tk2d("FadeFrontBody", fadeFront.transform, BackgroundColors[0]);
             GameObject fadeSide = Go("FadeSide", null, 500f, 500f);
             fadeSide.tag = "FadeSide";

@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// Holds a sprite's colour and scale; draws nothing. The placeholder sprite is 0.1 x 0.1 world
-/// units at scale 1, centred on the object, so a BoxCollider2D on the same GameObject is sized
-/// (scale.x * 0.1, scale.y * 0.1) on Awake and whenever scale is set.
+/// units at scale 1, centred on the object, with a transparent rim: its trimmed bounds, which
+/// size a BoxCollider2D on the same GameObject on Awake and whenever scale is set, are
+/// (scale.x * 0.095, scale.y * 0.095).
 /// </summary>
 public class tk2dBaseSprite : MonoBehaviour
 {
@@ -54,7 +55,7 @@ public class tk2dBaseSprite : MonoBehaviour
 		BoxCollider2D boxCollider = GetComponent<BoxCollider2D>();
 		if (boxCollider != null)
 		{
-			boxCollider.size = new Vector2(_scale.x * 0.1f, _scale.y * 0.1f);
+			boxCollider.size = new Vector2(_scale.x * 0.095f, _scale.y * 0.095f);
 		}
 	}
 }
