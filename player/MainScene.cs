@@ -266,7 +266,6 @@ namespace Player
             ShareSimple shareSimple = Add<ShareSimple>(managers);
             NewSkin newSkin = Add<NewSkin>(managers);
             ShareController share = Add<ShareController>(managers);
-            AdsController ads = managers.GetComponent<AdsController>();
             EventDelegate disableForward = On(gui, "DisableGameObjectForward");
             EventDelegate disableReverse = On(gui, "DisableGameObjectReverse");
 
@@ -412,7 +411,7 @@ namespace Player
             Button("Unpause", pausePanel.transform, "RESUME", On(pause, "OnUnpause"));
             Set(pause, "_pausePanel", pausePanel);
 
-            BuildGameOver(root, gui, gameOver, rate, fbConnect, fbReward, gift, video, spinner, shareReward, shareSimple, newSkin, share, skins, ads);
+            BuildGameOver(root, gui, gameOver, rate, fbConnect, fbReward, gift, video, spinner, shareReward, shareSimple, newSkin, share, skins);
             BuildDebug(root, managers, debug, skinParent.transform);
         }
 
@@ -437,7 +436,7 @@ namespace Player
         /// </summary>
         static void BuildGameOver(Transform root, GUIController gui, GUIGameOver gameOver, RateApp rate, FacobookConnect fbConnect,
             FacebookReward fbReward, GiftController gift, VideoReward video, SpinnerVideoReward spinner, ShareReward shareReward,
-            ShareSimple shareSimple, NewSkin newSkin, ShareController share, SkinManagerNGUI skins, AdsController ads)
+            ShareSimple shareSimple, NewSkin newSkin, ShareController share, SkinManagerNGUI skins)
         {
             GameObject panel = Panel("GameOver", root, 0f);
             Transform t = panel.transform;
@@ -506,7 +505,7 @@ namespace Player
             Set(gift, "_taMainPanel", Fade(giftPanel, 0f, 1f, 0.3f));
             Label("GiftCaption", giftPanel.transform, "GIFT_TITLE");
             Set(gift, "_gameobjectEarnButton", Button("GiftGet", giftPanel.transform, "GET", On(gift, "RewardGift")).gameObject);
-            UIButton giftVideo = Button("GiftVideo", giftPanel.transform, "WATCH_VIDEO", On(ads, "ShowVideoReward"));
+            UIButton giftVideo = Button("GiftVideo", giftPanel.transform, "WATCH_VIDEO", On(gift, "ShowVideoReward"));
             Scale(giftVideo.gameObject, Vector3.zero, Vector3.one, 0.3f);
             Set(gift, "_earnVideoButtonTransform", giftVideo.transform);
             Set(gift, "_labelAfterPrice", RewardLabel("GiftAfterPrice", giftPanel.transform));
@@ -516,10 +515,10 @@ namespace Player
 
             GameObject videoPanel = Panel("VideoPanel", t, 0f);
             Set(video, "_taMainPanel", Fade(videoPanel, 0f, 1f, 0.3f));
-            UIButton watch = Button("VideoWatch", videoPanel.transform, "WATCH_VIDEO", On(ads, "ShowVideoReward"));
+            UIButton watch = Button("VideoWatch", videoPanel.transform, "WATCH_VIDEO", On(video, "ShowVideoReward"));
             Set(video, "_gameobjectEarnButton", watch.gameObject);
             Set(video, "_labelBeforePrice", Label("VideoPrice", watch.transform, null));
-            UIButton rewatch = Button("VideoRewatch", videoPanel.transform, "WATCH_VIDEO", On(ads, "ShowVideoReward"));
+            UIButton rewatch = Button("VideoRewatch", videoPanel.transform, "WATCH_VIDEO", On(video, "ShowVideoReward"));
             Scale(rewatch.gameObject, Vector3.zero, Vector3.one, 0.3f);
             Set(video, "_earnVideoButtonTransform", rewatch.transform);
             Set(video, "_labelReBeforePrice", Label("VideoRewatchPrice", rewatch.transform, null));
@@ -528,7 +527,7 @@ namespace Player
             Set(video, "_widgetNoResult", NoResult("VideoNoResult", videoPanel.transform));
             Set(video, "_particlesTransform", Particles("VideoParticles", videoPanel.transform));
 
-            BuildSpinner(t, spinner, ads);
+            BuildSpinner(t, spinner);
 
             GameObject shareRewardPanel = Panel("ShareRewardPanel", t, 0f);
             Set(shareReward, "_taMainPanel", Fade(shareRewardPanel, 0f, 1f, 0.3f));
@@ -576,7 +575,7 @@ namespace Player
             return Fade(Label(name, parent, "NO_RESULT", "", 0f).gameObject, 0f, 1f, 0.3f);
         }
 
-        static void BuildSpinner(Transform parent, SpinnerVideoReward spinner, AdsController ads)
+        static void BuildSpinner(Transform parent, SpinnerVideoReward spinner)
         {
             GameObject panel = Panel("SpinnerPanel", parent, 0f);
             Set(spinner, "_taMainPanel", Fade(panel, 0f, 1f, 0.3f));

@@ -113,13 +113,16 @@ namespace Player
         }
 
         /// <summary>
-        /// A tap on an active object: its UIButton/UIToggle get the OnClick message, as NGUI sends it.
+        /// A tap on an active object that can be seen: its UIButton/UIToggle get the OnClick message, as NGUI sends it.
         /// </summary>
         static string Click(string name)
         {
             GameObject go = GameObject.Find(name);
             if (go == null)
                 return "no active object '" + name + "'\n";
+            UIRect rect = go.GetComponent<UIRect>();
+            if (rect != null && !rect.isVisible)
+                return "'" + name + "' is not visible\n";
             go.SendMessage("OnClick");
             EngineHost.Step();
             return "";

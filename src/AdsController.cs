@@ -47,6 +47,18 @@ public class AdsController : MonoSingleton<AdsController>
 
     public void InitHeyzapAds()
     {
+        _publisherID = GameController.Instance._testBuild ? _publisherIDTest : _publisherIDRelease;
+        HeyzapAds.Start(_publisherID, HeyzapAds.FLAG_NO_OPTIONS);
+        HZInterstitialAd.SetDisplayListener(InterstitialListener);
+        HZIncentivizedAd.SetDisplayListener(IncentivizedListener);
+        HZIncentivizedAd.Fetch();
+        _showOptions = new HZBannerShowOptions();
+        _showOptions.Position = HZBannerShowOptions.POSITION_BOTTOM;
+        if (!NoAdsPurchased)
+        {
+            HZInterstitialAd.Fetch();
+            HZBannerAd.ShowWithOptions(_showOptions);
+        }
     }
 
     public void MediationTest()
@@ -56,18 +68,26 @@ public class AdsController : MonoSingleton<AdsController>
 
     public void KetchappSquareShow()
     {
+        if (!NoAdsPurchased)
+            KetchappPromo.ShowKetchappSquare(xPosKetchappSquare, yPosKetchappSquare);
     }
 
     public void KetchappSquareHide()
     {
+        KetchappPromo.RemoveKetchappSquare();
+        KetchappPromo.FetchKetchappSquare();
     }
 
     void GetSquarePosition()
     {
+        // The square shows in the middle of the screen.
+        xPosKetchappSquare = Screen.width * 0.5f;
+        yPosKetchappSquare = Screen.height * 0.5f;
     }
 
     public void ReloadBanners()
     {
+        StartCoroutine(DoReloadBanners());
     }
 
     IEnumerator DoReloadBanners()
@@ -86,10 +106,15 @@ public class AdsController : MonoSingleton<AdsController>
 
     void OnApplicationPause()
     {
+        // Back from the store: a purchase made there removes the ads.
+        if (NoAdsPurchased)
+            OnNoAds();
     }
 
     public void OnNoAds()
     {
+        HZBannerAd.Destroy();
+        KetchappPromo.RemoveKetchappSquare();
     }
 
     #region Inters
@@ -107,6 +132,9 @@ public class AdsController : MonoSingleton<AdsController>
 
     public void ShowInterstitial()
     {
+        // One that is not ready reports "failed", and the listener fetches the next.
+        if (!NoAdsPurchased)
+            HZInterstitialAd.Show();
     }
     #endregion
 
@@ -116,9 +144,11 @@ public class AdsController : MonoSingleton<AdsController>
     {
         if (adState.Equals("incentivized_result_complete"))
         {
+            Instance.ResultVideoReward();
         }
         if (adState.Equals("incentivized_result_incomplete"))
         {
+            Instance._callback(false);
         }
     };
 
@@ -134,12 +164,25 @@ public class AdsController : MonoSingleton<AdsController>
         return true;
     }
 
-    public void ShowVideoReward()
+    /// <summary>
+    /// Shows a rewarded video; its result reaches the callback of the panel that asked. With no video ready the
+    /// player gets a message instead.
+    /// </summary>
+    public void ShowVideoReward(Callback callback)
     {
+        if (!CheckVideoReward())
+        {
+            NativeAndroid.Instance.OpenMessage(_messageAdsNoAvailable);
+            return;
+        }
+        _callback = callback;
+        HZIncentivizedAd.Show();
+        HZIncentivizedAd.Fetch();
     }
 
     public void ResultVideoReward()
     {
+        _callback(true);
     }
     #endregion
 }

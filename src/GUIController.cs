@@ -498,6 +498,7 @@ public class GUIController : MonoSingleton<GUIController>
     /// </summary>
     public void OnRateApp()
     {
+        NativeAndroid.Instance.RateApp();
     }
 
     /// <summary>

@@ -96,37 +96,172 @@ public class GUIGameOver : MonoSingleton<GUIGameOver>
     #region PrivateMethod
     public override void Init()
     {
+        base.Init();
+        _firstRun = SavingData.GetData(SavingData.FIRST_RUN);
     }
     #endregion
 
     #region PublicMethods
+    /// <summary>
+    /// Counts the game over and shows one offer: a new skin when it can be bought, else the gift, the share and the
+    /// Facebook reward on their periods, else the video reward or the spinner when a video is ready; then the rating
+    /// or the Facebook connect prompt, and the interstitial, the promo square and the hop panel on their periods.
+    /// </summary>
     public void ShowMenu()
     {
+        _counterGameovers++;
+        _giftCounter++;
+        _shareCounter++;
+        _facebookRewardCounter++;
+        _interstitialCounter++;
+        _promoCounter++;
+        _hopCounter++;
+
+        _taMenu.PlayForward();
+        _scoresContainer.PlayForward();
+        SetInfoSkin();
+        if (!SkinManagerNGUI.Instance.OpenAllSkins())
+            _taSkinInfo.PlayForward();
+
+        _videoEnabled = AdsController.Instance.CheckVideoReward();
+        if (SkinManagerNGUI.Instance.CheckNewSkinAfterGameOver())
+        {
+            NewSkin.Instance.ShowMenu();
+        }
+        else if (_giftCounter >= _giftPeriod)
+        {
+            _giftCounter = 0;
+            GiftController.Instance.ShowMenu();
+        }
+        else if (_shareCounter >= _sharePeriod)
+        {
+            _shareCounter = 0;
+            _shareRewardCounter++;
+            if (_shareRewardCounter >= _shareRewardPeriod)
+            {
+                _shareRewardCounter = 0;
+                ShareReward.Instance.ShowMenu();
+            }
+            else
+            {
+                ShareSimple.Instance.ShowMenu();
+            }
+        }
+        else if (GameController.Instance._facebookEnable && SavingData.GetData(SavingData.FACEBOOK_CONNECT) == 0
+            && _facebookRewardCounter >= _facebookRewardPeriod)
+        {
+            _facebookRewardCounter = 0;
+            FacebookReward.Instance.ShowMenu();
+        }
+        else if (_videoEnabled)
+        {
+            _videoRewardType = !_videoRewardType;
+            if (_videoRewardType)
+                SpinnerVideoReward.Instance.ShowMenu();
+            else
+                VideoReward.Instance.ShowMenu();
+        }
+
+        if (RateApp.Instance.CheckRateApp())
+            RateApp.Instance.ShowMenul();
+        else if (FacobookConnect.Instance.CheckFBConnect())
+            FacobookConnect.Instance.ShowMenu();
+
+        if (_interstitialCounter >= _interstitialPeriod)
+        {
+            _interstitialCounter = 0;
+            StartCoroutine(InterstitialShow());
+            if (GameController.Instance._testBuild)
+                _taDebugInterstetial.PlayForward();
+        }
+        if (_promoCounter >= _promoPeriod)
+        {
+            _promoCounter = 0;
+            _promoEnabled = true;
+            StartCoroutine(ShowCrossPromo());
+            if (GameController.Instance._testBuild)
+                _taDebugPromo.PlayForward();
+        }
+        if (_counterGameovers >= _hopFirstShow && _hopCounter >= _hopPeriod)
+        {
+            _hopCounter = 0;
+            ShowHopAds();
+        }
+        ShowAllButtons();
     }
 
+    /// <summary>
+    /// The coins against the price of the next skin.
+    /// </summary>
     public void SetInfoSkin()
     {
+        int coins = SavingData.GetData(SavingData.COINS);
+        int price = SkinManagerNGUI.Instance.getPriceSkin();
+        _skinInfoProgressLabel.text = string.Format("{0}/{1}", coins, price);
+        _skinInfoProgressSlider.value = (float)coins / price;
     }
 
     public void CloseInterstetial()
     {
+        _taDebugInterstetial.PlayReverse();
     }
 #endregion
 #region Button anim
     public void ShowAllButtons(bool fast = false)
     {
+        _taAllButtons.delay = fast ? 0f : _taDelayInAllButtons;
+        _taAllButtons.PlayForward();
+        foreach (TweenAlpha button in _taInAllButtons)
+        {
+            button.delay = _taAllButtons.delay;
+            button.PlayForward();
+        }
+        _taShareButton.delay = _taAllButtons.delay;
+        _taShareButton.PlayForward();
     }
     public void HideAllButtons(bool fast = false)
     {
+        if (fast)
+        {
+            _taAllButtons.enabled = false;
+            _taAllButtons.value = 0f;
+        }
+        else
+        {
+            _taAllButtons.PlayReverse();
+        }
     }
     public void HideMenu()
     {
+        _taMenu.PlayReverse();
+        _scoresContainer.PlayReverse();
+        _taSkinInfo.PlayReverse();
+        HideAllButtons();
+        NewSkin.Instance.HideMenu();
+        GiftController.Instance.HideMenu();
+        VideoReward.Instance.HideMenu();
+        SpinnerVideoReward.Instance.HideMenu();
+        ShareReward.Instance.HideMenu();
+        ShareSimple.Instance.HideMenu();
+        FacebookReward.Instance.HideMenu();
+        if (_taPanelHop.gameObject.activeSelf)
+            StartCoroutine(HidePanelHop());
+        if (_promoEnabled)
+        {
+            _promoEnabled = false;
+            AdsController.Instance.KetchappSquareHide();
+        }
+        _taDebugPromo.PlayReverse();
+        CloseInterstetial();
     }
     #endregion
 
 #region Hop
     public void ShowHopAds()
     {
+        _taPanelHop.gameObject.SetActive(true);
+        _taPanelHop.ResetToBeginning();
+        _taPanelHop.PlayForward();
     }
 
     /// <summary>
@@ -158,11 +293,14 @@ public class GUIGameOver : MonoSingleton<GUIGameOver>
 
     public void OnOpenHophophop()
     {
+        GUIController.Instance.OnOpenHophophop();
+        StartCoroutine(HidePanelHop());
     }
 
 #endregion
 
 	public void ResetInterstetialCounter()
 	{
+		_interstitialCounter = 0;
 	}
 }

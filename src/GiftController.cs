@@ -93,6 +93,14 @@ public class GiftController : MonoSingleton<GiftController>
         StartCoroutine(RewardGiftResult());
     }
 
+    /// <summary>
+    /// The earn-by-video button's handler: a rewarded video whose result comes back to AfterVideoReward.
+    /// </summary>
+    public void ShowVideoReward()
+    {
+        AdsController.Instance.ShowVideoReward(AfterVideoReward);
+    }
+
     public void AfterVideoReward(bool reward)
     {
         _earnVideoButtonTransform.localScale = Vector3.zero;

@@ -128,6 +128,10 @@ public class RateApp : MonoSingleton<RateApp>
 
 	public void ShowMenul()
 	{
+		_rateIsOpen = true;
+		_beforeRateWidget.alpha = 1f;
+		_afterRateWidget.alpha = 0f;
+		_taMain.PlayForward();
 	}
 
 	//метод который прячет диалоговое окно

@@ -103,6 +103,14 @@ public class SpinnerVideoReward : MonoSingleton<SpinnerVideoReward>
 
     public void ShowMenu()
     {
+        this._videoInView = false;
+        this._labelAfterPrice.alpha = 0f;
+        this._widgetNoResult.value = 0f;
+        this._gameobjectReEarnButton.SetActive(false);
+        // The first-spin button shows until the spinner has been used once.
+        this._gameobjectFirstEarnButton.SetActive(!this._spinnerIsUse);
+        this._gameobjectEarnButton.SetActive(this._spinnerIsUse);
+        this._taMainPanel.PlayForward();
     }
 
     public void HideMenu()
@@ -114,10 +122,25 @@ public class SpinnerVideoReward : MonoSingleton<SpinnerVideoReward>
 
     public void ShowVideoReward()
     {
+        MonoSingleton<AdsController>.Instance.ShowVideoReward(AfterVideoReward);
     }
 
     public void AfterVideoReward(bool reward)
     {
+        this._gameobjectFirstEarnButton.SetActive(false);
+        this._gameobjectEarnButton.SetActive(false);
+        if (reward)
+        {
+            this._spinnerIsUse = true;
+            SavingData.SetData("SpinnerIsUse", 1);
+            MonoSingleton<GUIGameOver>.Instance.ResetInterstetialCounter();
+            MonoSingleton<GUIGameOver>.Instance.HideAllButtons(true);
+            StartCoroutine(this.VideoRewardAction());
+        }
+        else
+        {
+            StartCoroutine(this.AfterVideoIncomplete());
+        }
     }
 
     private System.Collections.IEnumerator VideoRewardAction()

@@ -68,6 +68,14 @@ public class VideoReward : MonoSingleton<VideoReward>
         this._taMainPanel.PlayReverse();
     }
 
+    /// <summary>
+    /// The earn buttons' handler: a rewarded video whose result comes back to AfterVideoReward.
+    /// </summary>
+    public void ShowVideoReward()
+    {
+        MonoSingleton<AdsController>.Instance.ShowVideoReward(this.AfterVideoReward);
+    }
+
     public void AfterVideoReward(bool reward)
     {
         // Hidden at once on either outcome, so it cannot start a second video during the result

@@ -29,11 +29,12 @@ public abstract class UIRect : MonoBehaviour
     }
 
     /// <summary>
-    /// Not NGUI: true when the object is active, the component enabled and the final alpha above 0.001.
+    /// Not NGUI: true when the object is active, the component enabled, the final alpha above 0.001 and the object
+    /// not scaled to nothing.
     /// </summary>
     public bool isVisible
     {
-        get { return gameObject.activeInHierarchy && enabled && finalAlpha > 0.001f; }
+        get { return gameObject.activeInHierarchy && enabled && finalAlpha > 0.001f && transform.lossyScale.x != 0f; }
     }
 }
 

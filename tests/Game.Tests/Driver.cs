@@ -43,6 +43,11 @@ static class Driver
         throw new ArgumentException(name);
     }
 
+    public static void SetField(object target, string name, object value)
+    {
+        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
     public static void Until(Func<bool> condition, float seconds = 10f)
     {
         for (int i = 0; i < seconds * 60f && !condition(); i++)
@@ -51,12 +56,57 @@ static class Driver
     }
 
     /// <summary>
+    /// Ends a run without a turn and waits for the game-over screen.
+    /// </summary>
+    public static void GameOver()
+    {
+        StartRun();
+        Until(() => State == EGameState.Menu);
+    }
+
+    /// <summary>
+    /// What the action prints: the stand-ins print what the phone would show.
+    /// </summary>
+    public static string Output(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    public static bool Visible(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        return go != null && go.GetComponent<UIRect>().isVisible;
+    }
+
+    public static int Coins { get { return SavingData.GetData(SavingData.COINS); } }
+
+    /// <summary>
+    /// Waits until the button shows, then clicks it.
+    /// </summary>
+    public static void Click(string name, float seconds = 5f)
+    {
+        Until(() => Visible(name), seconds);
+        Assert.Equal("", Run("click " + name));
+    }
+
+    /// <summary>
     /// A run past the first-run tutorial: Play clicked, state Game.
     /// </summary>
     public static void StartRun()
     {
         SavingData.SetData(SavingData.FIRST_RUN, 0);
-        Run("click Play");
+        Click("Play");
         Until(() => State == EGameState.Game);
     }
 

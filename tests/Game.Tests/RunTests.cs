@@ -20,7 +20,7 @@ public class RunTests
         Social.LoadScores(URLS.Instance.GOOPLEPLAY_LEADERBOARD_TEST, scores => reported = scores[scores.Length - 1].value);
         Assert.Equal(2, reported);
 
-        Driver.Run("click Continue");
+        Driver.Click("Continue");
         Driver.Run("wait 1");
         Assert.Equal(1f, GameObject.Find("Menu").GetComponent<UIPanel>().alpha);
         Assert.Equal(Vector3.zero, WorldManager.Instance.GetCurrentFloor(0).FloorTransform.position);

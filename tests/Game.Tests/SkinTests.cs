@@ -43,7 +43,7 @@ public class SkinTests
         Assert.Equal(2, SavingData.GetData(SavingData.CURRENT_SKIN));
 
         Driver.Until(() => Driver.State == EGameState.Menu, 10f);
-        Driver.Run("click Continue");
+        Driver.Click("Continue");
         Driver.Run("drag -1600");
         Assert.Equal(1f, Alpha("RandomSkinLabel"));
         Driver.Run("click Play");
