@@ -411,8 +411,33 @@ namespace Player
             Button("Unpause", pausePanel.transform, "RESUME", On(pause, "OnUnpause"));
             Set(pause, "_pausePanel", pausePanel);
 
+            BuildStars(root);
             BuildGameOver(root, gui, gameOver, rate, fbConnect, fbReward, gift, video, spinner, shareReward, shareSimple, newSkin, share, skins);
             BuildDebug(root, managers, debug, skinParent.transform);
+        }
+
+        /// <summary>
+        /// The star burst and its star prefab; Stars hides itself once its stars are made.
+        /// </summary>
+        static void BuildStars(Transform root)
+        {
+            GameObject star = Go("Star", null);
+            Tween<TweenPosition>(star, 0.5f);
+            GameObject starSprite = Sprite("StarSprite", star.transform, "star").gameObject;
+            Fade(starSprite, 1f, 0f, 0.5f);
+            EngineHost.MarkPrefab(star);
+            Stars stars = Add<Stars>(Go("Stars", root));
+            Set(stars, "_starPrefab", star.transform);
+            object settings = System.Activator.CreateInstance(typeof(Stars).GetField("_animSettings",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).FieldType);
+            Set(settings, "count", 6);
+            Set(settings, "time", 0.5f);
+            Set(settings, "initialDist", 40f);
+            Set(settings, "targetDist", 120f);
+            Set(settings, "distOffset", 10f);
+            Set(settings, "angleOffset", 10f);
+            Set(settings, "torque", 5f);
+            Set(stars, "_animSettings", settings);
         }
 
         static Transform BuildSkinPrefab(ColorManager colors)

@@ -5,6 +5,8 @@ public class ButtonHaptic : MonoBehaviour
 
     void OnClick()
     {
+        if (canPlay && SavingData.GetData(SavingData.HOPTIC_EFFECT) == 1)
+            iOSHapticFeedback.Instance.Trigger(iOSHapticFeedback.iOSFeedbackType.ImpactLight);
     }
 
     private bool canPlay

@@ -61,6 +61,11 @@ public class GUILocalize : MonoBehaviour
     public static void SetSystemLanguage()
     {
         string lang = LocalizationManager.CurrentLanguage;
+        if (GameController.Instance._manualLanguages)
+        {
+            // I2's language names, in the order of EManualLanguage; Brazil's Portuguese reads the Portuguese terms.
+            lang = new[] { "English", "French", "Portuguese", "Portuguese", "Russian", "Chinese" }[(int)GameController.Instance._currentManualLanguage];
+        }
         Debug.Log("Turn sys language: " + Application.systemLanguage + " " + LocalizationManager.CurrentLanguage +
                   "." + LocalizationManager.CurrentRegion);
         LocalizationManager.CurrentLanguage = lang;

@@ -58,6 +58,9 @@ public class GameController : MonoSingleton<GameController>
         for (int i = 0; i < _playerPrefsKeys.Length; i++)
             EncryptedPlayerPrefs.keys[i] = _playerPrefsKeys[i];
 
+        if (_resetAllData)
+            PlayerPrefs.DeleteAll();
+
         if (EncryptedPlayerPrefs.HasKey("GameVersion") == true)
         {  
             if (_currentVersion > EncryptedPlayerPrefs.GetInt("GameVersion"))

@@ -51,4 +51,19 @@ public class LaunchTests
         Assert.Equal(0, SavingData.GetData(SavingData.COINS));
         Assert.False(EncryptedPlayerPrefs.HasKey(SavingData.COINS));
     }
+
+    [Fact]
+    public void TheResetFlagMakesTheSaveCheckWriteTheDefaultsAgain()
+    {
+        Driver.Start();
+        Driver.Run("console AddCoins 30");
+        SavingData.SetData(SavingData.FIRST_RUN, 0);
+
+        GameController.Instance._resetAllData = true;
+        typeof(GameController).GetMethod("CheckSaveData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(GameController.Instance, null);
+
+        Assert.Equal(0, SavingData.GetData(SavingData.COINS));
+        Assert.Equal(1, SavingData.GetData(SavingData.FIRST_RUN));
+    }
 }
