@@ -112,7 +112,8 @@ static class Driver
 
     /// <summary>
     /// Taps at the next turn: 0 lines the hero up with the next floor, a positive distance taps that much early
-    /// (the trailing side is cut), a negative one that much late (the leading side is cut).
+    /// (the trailing side is cut), a negative one that much late (the leading side is cut). The tap lands on the first
+    /// frame at or past the mark, up to one frame's move later: an early tap ends up a little less early.
     /// </summary>
     public static void Turn(float early = 0f)
     {

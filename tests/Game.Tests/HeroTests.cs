@@ -14,13 +14,13 @@ public class HeroTests
         Driver.Start();
         Driver.StartRun();
         HashSet<int> seen = new HashSet<int>();
-        for (int i = 0; i < 16 && seen.Count < 4; i++)
+        for (int i = 0; i < 40 && seen.Count < 4; i++)
         {
             int direction = Driver.CurrentFloor.Direction;
             bool vertical = direction == 0 || direction == 2;
             Floor next = WorldManager.Instance.GetNextFloor(0);
             int before = vertical ? Hero.Instance.HeroHeight : Hero.Instance.HeroWidth;
-            float early = seen.Contains(direction) || before < 6 ? 0f : (i % 2 == 0 ? 0.15f : -0.15f);
+            float early = seen.Contains(direction) || before < 6 ? 0f : (i % 2 == 0 ? 0.17f : -0.12f);
 
             Driver.Turn(early);
 
@@ -41,7 +41,7 @@ public class HeroTests
     {
         Driver.Start();
         Driver.StartRun();
-        Driver.Turn(0.25f);
+        Driver.Turn(0.27f);
         Assert.Equal(8, Hero.Instance.HeroHeight);
         Assert.Equal(0, (int)Driver.Field(Hero.Instance, "_comboCounter"));
         AudioSource expand = ((List<AudioSource>)Driver.Field(SoundController.Instance, "_audioSources"))[6];
@@ -52,7 +52,7 @@ public class HeroTests
         Assert.Equal(10, Hero.Instance.HeroHeight);
         Assert.Equal(5, (int)Driver.Field(Hero.Instance, "_comboCounter"));
         Assert.True(expand.pitch > 1f);
-        Driver.Turn(-0.15f);
+        Driver.Turn(-0.12f);
         Assert.Equal(0, (int)Driver.Field(Hero.Instance, "_comboCounter"));
     }
 

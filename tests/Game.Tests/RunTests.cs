@@ -52,7 +52,7 @@ public class RunTests
         Assert.Equal(2, Hero.Instance.HeroHeight);
         Driver.Turn();
 
-        Driver.Turn(0.15f);
+        Driver.Turn(0.17f);
 
         Assert.Equal(1, Hero.Instance.HeroHeight);
         Driver.Until(() => Driver.State == EGameState.GameOver, 1f);
