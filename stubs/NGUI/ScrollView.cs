@@ -128,7 +128,6 @@ public class UICenterOnChild : MonoBehaviour
 public class UIWrapContent : MonoBehaviour
 {
     public int itemSize = 100;
-    public int minIndex;
     public int maxIndex;
 
     /// <summary>

@@ -41,9 +41,6 @@ public abstract class UIRect : MonoBehaviour
 public class UIWidget : UIRect
 {
     [SerializeField] Color _color = Color.white;
-    [SerializeField] int _depth;
-    [SerializeField] int _width = 100;
-    [SerializeField] int _height = 100;
 
     public Color color
     {
@@ -55,24 +52,6 @@ public class UIWidget : UIRect
     {
         get { return _color.a; }
         set { _color.a = value; }
-    }
-
-    public int depth
-    {
-        get { return _depth; }
-        set { _depth = value; }
-    }
-
-    public int width
-    {
-        get { return _width; }
-        set { _width = value; }
-    }
-
-    public int height
-    {
-        get { return _height; }
-        set { _height = value; }
     }
 }
 

@@ -28,13 +28,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 
-        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return _gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
         public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
     }
 
@@ -88,8 +81,6 @@ namespace UnityEngine
             if (routine != null)
                 routine._stopped = true;
         }
-
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null, null); }
 
         public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
 

@@ -43,8 +43,6 @@ namespace UnityEngine
 
         public void SetTextureScale(string propertyName, Vector2 scale) { _textureScale = scale; }
         public void SetTextureOffset(string propertyName, Vector2 offset) { _textureOffset = offset; }
-        public Vector2 GetTextureScale(string propertyName) { return _textureScale; }
-        public Vector2 GetTextureOffset(string propertyName) { return _textureOffset; }
     }
 
     /// <summary>
@@ -119,17 +117,11 @@ namespace UnityEngine
     {
         [SerializeField] MinMaxGradient _startColor = new MinMaxGradient(Color.white);
         [SerializeField] Vector3 _shapeBox = Vector3.one;
-        bool _isPlaying;
+        public void Play() { EngineHost.ParticlesPlayed++; }
 
-        public bool isPlaying { get { return _isPlaying; } }
+        public void Stop() { }
 
-        public void Play()
-        {
-            _isPlaying = true;
-            EngineHost.ParticlesPlayed++;
-        }
 
-        public void Stop() { _isPlaying = false; }
 
         public void Clear() { }
 

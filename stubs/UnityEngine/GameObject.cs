@@ -88,33 +88,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in _components)
-            {
-                if (c is T t && !c._destroyed)
-                    found.Add(t);
-            }
-            return found.ToArray();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            List<T> found = new List<T>();
-            CollectInChildren(this, includeInactive, found);
-            return found.ToArray();
-        }
-
-        static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> found)
-        {
-            if (!includeInactive && !go.activeInHierarchy)
-                return;
-            found.AddRange(go.GetComponents<T>());
-            for (int i = 0; i < go._transform.childCount; i++)
-                CollectInChildren(go._transform.GetChild(i).gameObject, includeInactive, found);
-        }
-
         /// <summary>
         /// Calls the named method, private ones too, on every MonoBehaviour of this object.
         /// </summary>

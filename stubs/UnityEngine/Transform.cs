@@ -60,16 +60,6 @@ namespace UnityEngine
             _parent._children.Insert(index, this);
         }
 
-        public Transform Find(string childName)
-        {
-            foreach (Transform child in _children)
-            {
-                if (child.name == childName)
-                    return child;
-            }
-            return null;
-        }
-
         public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
 
         public Vector3 position
@@ -90,20 +80,12 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return _localRotation.eulerAngles; }
-            set { _localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return ReferenceEquals(_parent, null) ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
         }
 
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 point)
         {
