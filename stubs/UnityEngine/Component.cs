@@ -27,8 +27,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-
-        public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
     }
 
     public partial class Behaviour : Component

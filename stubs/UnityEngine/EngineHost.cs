@@ -324,28 +324,14 @@ namespace UnityEngine
             Send(b, b.enabled ? "OnEnable" : "OnDisable", new object[0]);
         }
 
-        internal static void Destroy(Object obj)
+        static void Destroy(GameObject go)
         {
-            if (obj == null)
-                return;
-            if (obj is GameObject go)
-            {
-                foreach (Transform child in go.transform)
-                    Destroy(child.gameObject);
-                foreach (Component c in go._components.ToArray())
-                    DestroyComponent(c, go.activeInHierarchy);
-                go.transform.SetParentRaw(null);
-                go._destroyed = true;
-            }
-            else if (obj is Component component)
-            {
-                DestroyComponent(component, component.gameObject.activeInHierarchy);
-                component.gameObject._components.Remove(component);
-            }
-            else
-            {
-                obj._destroyed = true;
-            }
+            foreach (Transform child in go.transform)
+                Destroy(child.gameObject);
+            foreach (Component c in go._components.ToArray())
+                DestroyComponent(c, go.activeInHierarchy);
+            go.transform.SetParentRaw(null);
+            go._destroyed = true;
         }
 
         static void DestroyComponent(Component c, bool active)
@@ -683,7 +669,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             if (!source.activeSelf)
                 copy.SetActive(false);
             map[source] = copy;

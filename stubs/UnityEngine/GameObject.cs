@@ -13,9 +13,6 @@ namespace UnityEngine
         Transform _transform;
 
         public string tag = "Untagged";
-        public int layer;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -93,15 +90,10 @@ namespace UnityEngine
         /// </summary>
         public void SendMessage(string methodName)
         {
-            SendMessage(methodName, null);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
             foreach (Component c in _components.ToArray())
             {
                 if (c is MonoBehaviour behaviour && !c._destroyed)
-                    EngineHost.Send(behaviour, methodName, value == null ? new object[0] : new[] { value });
+                    EngineHost.Send(behaviour, methodName, new object[0]);
             }
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Object and the engine's attributes: a destroyed object equals null, Instantiate clones a
-// GameObject hierarchy, Destroy and FindObjectOfType work on the objects of the running scene.
+// GameObject hierarchy, FindObjectOfType works on the objects of the running scene.
 using System;
 using System.Collections.Generic;
 
@@ -54,10 +54,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)EngineHost.Clone(original); }
 
-        public static Object Instantiate(Object original) { return EngineHost.Clone(original); }
-
-        public static void Destroy(Object obj) { EngineHost.Destroy(obj); }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (Component c in EngineHost.LiveComponents())
@@ -91,13 +87,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public partial class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public partial class HideInInspector : Attribute { }
-
-    public abstract partial class PropertyAttribute : Attribute { }
-
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public partial class HeaderAttribute : PropertyAttribute
+    public partial class HeaderAttribute : Attribute
     {
         public readonly string header;
         public HeaderAttribute(string header) { this.header = header; }
