@@ -56,9 +56,9 @@ namespace Player
             for (int i = 0; i <= TotalSkins; i++)
                 colors._heroColor[i] = Rgb(0.1f * i, 1f - 0.08f * i, 0.5f);
             Add<URLS>(managers);
-            InputController input = Add<InputController>(managers);
+            Add<InputController>(managers);
             Add<SocialController>(managers);
-            FacebookController facebook = Add<FacebookController>(managers);
+            Add<FacebookController>(managers);
             Add<AppstoreHandler>(managers);
             AdsController ads = Add<AdsController>(managers);
             Set(ads, "_publisherIDRelease", "release-publisher");
@@ -186,7 +186,7 @@ namespace Player
             Set(heroSkins, "_skinsCoin", Sprites("hero_coin_", 2));
             heroSkins._flicker = colors._flicker;
 
-            BuildInterface(managers, game, soundController, facebook, colors);
+            BuildInterface(managers, soundController, colors);
 
             GameObject demo = Go("Tk2dDemo", null, 3000f, 3000f);
             Add<tk2dDemoButtonController>(demo);
@@ -245,7 +245,7 @@ namespace Player
             return coin;
         }
 
-        static void BuildInterface(GameObject managers, GameController game, SoundController sound, FacebookController facebook, ColorManager colors)
+        static void BuildInterface(GameObject managers, SoundController sound, ColorManager colors)
         {
             Transform root = Panel("UI Root", null, 1f).transform;
             root.localPosition = new Vector3(0f, -10000f, 0f);
