@@ -314,7 +314,9 @@ namespace Player
             UIWidget newBestContainer = Widget("NewBestContainer", menu.transform);
             Fade(newBestContainer.gameObject, 0f, 1f, 0.3f);
             UILabel newBest = Label("NewBest", newBestContainer.transform, "NEW_BEST", "", 0f);
-            Set(gui, "_labelBestScoresIfRecord", Fade(newBest.gameObject, 0f, 1f, 0.3f));
+            TweenAlpha newBestBlink = Fade(newBest.gameObject, 0f, 1f, 0.3f);
+            newBestBlink.style = UITweener.Style.PingPong;
+            Set(gui, "_labelBestScoresIfRecord", newBestBlink);
 
             GameObject skinsView = Panel("SkinsView", menu.transform, 1f);
             skinsView.transform.localPosition = new Vector3(0f, 100f, 0f);
@@ -384,7 +386,9 @@ namespace Player
             UIWidget settingsButtons = Widget("SettingsButtons", settings.transform);
             Set(gui, "_settingsButtonsWidget", settingsButtons);
             Transform sb = settingsButtons.transform;
-            Set(gui, "_buttonSound", Toggle("Sound", sb, "SOUND", true, On(sound, "OnSoundSwitch")).transform);
+            UIToggle soundToggle = Toggle("Sound", sb, "SOUND", true, On(sound, "OnSoundSwitch"));
+            Set(sound, "_soundToggle", soundToggle);
+            Set(gui, "_buttonSound", soundToggle.transform);
             Set(gui, "_buttonInfo", Button("Info", sb, "INFO", On(gui, "OnSettingInfoOpen")).transform);
             Set(gui, "_buttonCrossHop", Button("OtherGame", sb, "OTHER_GAME", On(gui, "OnOpenHophophop")).transform);
             Set(gui, "_buttonHoptic", Toggle("Haptic", sb, "HAPTIC", true, On(gui, "OnHopticSwitch")).transform);

@@ -103,9 +103,10 @@ public class GUIGameOver : MonoSingleton<GUIGameOver>
 
     #region PublicMethods
     /// <summary>
-    /// Counts the game over and shows one offer: a new skin when it can be bought, else the gift, the share and the
-    /// Facebook reward on their periods, else the video reward or the spinner when a video is ready; then the rating
-    /// or the Facebook connect prompt, and the interstitial, the promo square and the hop panel on their periods.
+    /// Counts the game over and shows the rating or the Facebook connect prompt in place of the offer and the buttons
+    /// (answering it returns to the menu), else one offer: a new skin when it can be bought, else the gift, the share
+    /// and the Facebook reward on their periods, else the video reward or the spinner when a video is ready; then the
+    /// interstitial, the promo square and the hop panel on their periods.
     /// </summary>
     public void ShowMenu()
     {
@@ -124,7 +125,13 @@ public class GUIGameOver : MonoSingleton<GUIGameOver>
             _taSkinInfo.PlayForward();
 
         _videoEnabled = AdsController.Instance.CheckVideoReward();
-        if (SkinManagerNGUI.Instance.CheckNewSkinAfterGameOver())
+        bool rate = RateApp.Instance.CheckRateApp();
+        bool connect = !rate && FacobookConnect.Instance.CheckFBConnect();
+        if (rate)
+            RateApp.Instance.ShowMenul();
+        else if (connect)
+            FacobookConnect.Instance.ShowMenu();
+        else if (SkinManagerNGUI.Instance.CheckNewSkinAfterGameOver())
         {
             NewSkin.Instance.ShowMenu();
         }
@@ -147,7 +154,7 @@ public class GUIGameOver : MonoSingleton<GUIGameOver>
                 ShareSimple.Instance.ShowMenu();
             }
         }
-        else if (GameController.Instance._facebookEnable && SavingData.GetData(SavingData.FACEBOOK_CONNECT) == 0
+        else if (SavingData.GetData(SavingData.FACEBOOK_ENABLE) == 1 && SavingData.GetData(SavingData.FACEBOOK_CONNECT) == 0
             && _facebookRewardCounter >= _facebookRewardPeriod)
         {
             _facebookRewardCounter = 0;
@@ -161,11 +168,6 @@ public class GUIGameOver : MonoSingleton<GUIGameOver>
             else
                 VideoReward.Instance.ShowMenu();
         }
-
-        if (RateApp.Instance.CheckRateApp())
-            RateApp.Instance.ShowMenul();
-        else if (FacobookConnect.Instance.CheckFBConnect())
-            FacobookConnect.Instance.ShowMenu();
 
         if (_interstitialCounter >= _interstitialPeriod)
         {
@@ -187,7 +189,8 @@ public class GUIGameOver : MonoSingleton<GUIGameOver>
             _hopCounter = 0;
             ShowHopAds();
         }
-        ShowAllButtons();
+        if (!rate && !connect)
+            ShowAllButtons();
     }
 
     /// <summary>

@@ -52,7 +52,7 @@ public class GUILocalize : MonoBehaviour
             GetComponent<TextMesh>().text = ScriptLocalization.Get(_locolizedKey);
         }
 
-        if (Application.systemLanguage == SystemLanguage.Russian)
+        if (LocalizationManager.CurrentLanguage == "Russian")
         {
             SwitchFont(true);
         }

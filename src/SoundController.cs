@@ -10,6 +10,14 @@ public class SoundController : MonoSingleton<SoundController>
     [SerializeField]
     List<AudioSource> _audioSources;
 
+    [SerializeField]
+    UIToggle _soundToggle;
+
+    void Start()
+    {
+        _soundToggle.value = IsSoundEnabled();
+    }
+
     public void PlayClip(int id)
     {
         if (!IsSoundEnabled())
@@ -52,11 +60,11 @@ public class SoundController : MonoSingleton<SoundController>
     }
 
     /// <summary>
-    /// Handler of the settings sound button: flips SoundEnable between 1 and 0 and saves it.
+    /// Handler of the settings sound button: saves the toggle's state as SoundEnable 1 or 0.
     /// </summary>
     public void OnSoundSwitch()
     {
-        SavingData.SetData(SavingData.SOUND_ENABLE, IsSoundEnabled() ? 0 : 1);
+        SavingData.SetData(SavingData.SOUND_ENABLE, _soundToggle.value ? 1 : 0);
     }
 
     bool IsSoundEnabled()

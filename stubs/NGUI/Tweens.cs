@@ -1,5 +1,5 @@
 // Stand-in for NGUI's tweens (UITweener, TweenAlpha, TweenPosition, TweenScale, TweenRotation): they run over time
-// with delay, duration, forward/reverse and onFinished, played once (no curves, no loop styles).
+// with delay, duration, forward/reverse and onFinished, played once or ping-pong (no curves).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,6 +10,9 @@ public abstract class UITweener : MonoBehaviour
     /// </summary>
     public static UITweener current;
 
+    public enum Style { Once, PingPong }
+
+    public Style style = Style.Once;
     public float delay;
     public float duration = 1f;
     public bool ignoreTimeScale = true;
@@ -69,6 +72,12 @@ public abstract class UITweener : MonoBehaviour
 
         _factor += amountPerDelta * delta;
 
+        if (style == Style.PingPong && (_factor > 1f || _factor < 0f))
+        {
+            _factor = Mathf.Clamp01(_factor > 1f ? 2f - _factor : -_factor);
+            _amountPerDelta = -_amountPerDelta;
+        }
+
         if (_factor > 1f || _factor < 0f)
         {
             _factor = Mathf.Clamp01(_factor);
@@ -106,7 +115,7 @@ public abstract class UITweener : MonoBehaviour
     public void Toggle()
     {
         if (_factor > 0f)
-            _amountPerDelta = -Mathf.Abs(amountPerDelta);
+            _amountPerDelta = -amountPerDelta;
         else
             _amountPerDelta = Mathf.Abs(amountPerDelta);
         enabled = true;

@@ -43,15 +43,21 @@ public class GameOverTests
         SavingData.SetData(SavingData.FIRST_RUN, 0);
         GUIGameOver gameOver = GUIGameOver.Instance;
 
+        // The tenth and eleventh game overs show the rating and the Facebook connect prompts in the offer's place.
         string[] expected = { "SpinnerPanel", "VideoPanel", "SpinnerPanel", "VideoPanel", "GiftPanel", "FacebookRewardPanel",
-            "SpinnerPanel", "VideoPanel", "SpinnerPanel", "GiftPanel", "SharePanel", "FacebookRewardPanel" };
+            "SpinnerPanel", "VideoPanel", "SpinnerPanel", null, null, "GiftPanel", "SharePanel", "FacebookRewardPanel" };
         foreach (string offer in expected)
             Assert.Equal(offer, Offer());
         Driver.Run("console AddCoins 100");
         Assert.Equal("NewSkinPanel", Offer());
 
         Driver.Run("console AddCoins -100");
+        FacebookController.Instance.SetStateFacebookSystem(false);
+        Driver.SetField(gameOver, "_facebookRewardCounter", 10);
+        Assert.NotEqual("FacebookRewardPanel", Offer());
+        FacebookController.Instance.SetStateFacebookSystem(true);
         SavingData.SetData(SavingData.FACEBOOK_CONNECT, 1);
+        Driver.SetField(gameOver, "_giftCounter", 0);
         Driver.SetField(gameOver, "_facebookRewardCounter", 10);
         Assert.NotEqual("FacebookRewardPanel", Offer());
     }

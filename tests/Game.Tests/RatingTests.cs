@@ -7,7 +7,9 @@ public class RatingTests
     {
         SavingData.SetData(SavingData.RATE_GAMES, 1);
         Driver.GameOver();
+        Driver.Run("wait 3");
         Assert.True(Driver.Visible("RateNotNow"));
+        Assert.False(Driver.Visible("Continue"));
     }
 
     [Fact]
@@ -30,6 +32,8 @@ public class RatingTests
         RatingPrompt();
         Driver.Click("RateNotNow");
         Assert.Equal(25, SavingData.GetData(SavingData.RATE_GAMES));
+        Driver.Run("wait 1");
+        Assert.True(Driver.Visible("Play"));
     }
 
     [Fact]

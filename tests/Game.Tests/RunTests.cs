@@ -24,6 +24,15 @@ public class RunTests
         Driver.Run("wait 1");
         Assert.Equal(1f, GameObject.Find("Menu").GetComponent<UIPanel>().alpha);
         Assert.Equal(Vector3.zero, WorldManager.Instance.GetCurrentFloor(0).FloorTransform.position);
+
+        Driver.StartRun();
+        Driver.Turn();
+        Driver.Turn();
+        Driver.Turn();
+        Driver.Until(() => Driver.State == EGameState.Menu);
+        Driver.Click("Continue");
+        Driver.Run("wait 1");
+        Driver.Until(() => Driver.Visible("NewBest"), 1f);
         Assert.Empty(EngineHost.Exceptions);
     }
 

@@ -8,7 +8,8 @@ public class SettingsTests
     [Fact]
     public void SettingsOpenShowTheInfoSwitchTheSoundAndReachTheStoreBoardAndPage()
     {
-        Driver.Start();
+        string prefs = Driver.NewPrefs();
+        Driver.Start(prefs);
         Driver.Run("click Settings");
         Driver.Run("wait 0.5");
         Driver.Click("Info");
@@ -22,6 +23,9 @@ public class SettingsTests
         int sounds = EngineHost.SoundsPlayed;
         SoundController.Instance.PlayClip(8);
         Assert.Equal(sounds, EngineHost.SoundsPlayed);
+        Driver.Start(prefs);
+        Driver.Run("click Settings");
+        Assert.False(GameObject.Find("Sound").GetComponent<UIToggle>().value);
         Driver.Click("Sound");
         Assert.Equal(1, SavingData.GetData(SavingData.SOUND_ENABLE));
 
