@@ -27,8 +27,10 @@ namespace Player
                     seed = int.Parse(args[i + 1]);
                 else if (args[i] == "--prefs")
                     prefs = args[i + 1];
+                else if (args[i] == "--lang" && Enum.TryParse(args[i + 1], true, out SystemLanguage language))
+                    EngineHost.SystemLanguage = language;
                 else if (args[i] == "--lang")
-                    EngineHost.SystemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[i + 1], true);
+                    Console.WriteLine("unknown language '" + args[i + 1] + "'");
             }
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefs)));
             Start(seed, prefs);
@@ -98,7 +100,10 @@ namespace Player
                     EngineHost.Step();
                     return "";
                 case "focus":
-                    EngineHost.SendFocus(bool.Parse(rest));
+                    // Leaving the app and coming back sends the pause message as well as the focus message.
+                    bool focus = bool.Parse(rest);
+                    EngineHost.SendPause(!focus);
+                    EngineHost.SendFocus(focus);
                     EngineHost.Step();
                     return "";
                 case "gui":
@@ -136,7 +141,7 @@ namespace Player
             if (input == null)
                 return "no active input '" + parts[0] + "'\n";
             input.value = parts.Length > 1 ? parts[1] : "";
-            input.Submit();
+            go.SendMessage("Submit");
             EngineHost.Step();
             return "";
         }

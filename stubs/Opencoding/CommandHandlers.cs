@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
+using UnityEngine;
 
 namespace Opencoding.CommandHandlerSystem
 {
@@ -71,8 +72,16 @@ namespace Opencoding.CommandHandlerSystem
 				Console.WriteLine("console: " + method.Name + " expects (" + Signature(parameters) + ")");
 				return false;
 			}
-			// DoNotWrapExceptions: the command's own exception comes out as it was thrown.
-			method.Invoke(null, BindingFlags.DoNotWrapExceptions, null, arguments, null);
+			// DoNotWrapExceptions: the command's own exception is logged as it was thrown.
+			try
+			{
+				method.Invoke(null, BindingFlags.DoNotWrapExceptions, null, arguments, null);
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+				return false;
+			}
 			return true;
 		}
 

@@ -444,7 +444,7 @@ namespace UnityEngine
             return found;
         }
 
-        static void Record(Exception e)
+        internal static void Record(Exception e)
         {
             Exceptions.Add(e);
             Console.Error.WriteLine("Exception: " + e);

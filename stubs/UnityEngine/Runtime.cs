@@ -43,6 +43,7 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
+        public static void LogException(Exception exception) { EngineHost.Record(exception); }
     }
 
     public enum SystemLanguage
