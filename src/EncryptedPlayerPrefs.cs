@@ -57,30 +57,20 @@ public static class EncryptedPlayerPrefs
 
     public static float GetFloat(string key)
     {
-        return GetFloat(key, 0f);
-    }
-
-    public static float GetFloat(string key, float defaultValue)
-    {
         if (!PlayerPrefs.HasKey(key))
-            return defaultValue;
+            return 0f;
 
         float value = PlayerPrefs.GetFloat(key);
-        return IsValid(key, TYPE_FLOAT, FormatFloat(value)) ? value : defaultValue;
+        return IsValid(key, TYPE_FLOAT, FormatFloat(value)) ? value : 0f;
     }
 
     public static string GetString(string key)
     {
-        return GetString(key, "");
-    }
-
-    public static string GetString(string key, string defaultValue)
-    {
         if (!PlayerPrefs.HasKey(key))
-            return defaultValue;
+            return "";
 
         string value = PlayerPrefs.GetString(key);
-        return IsValid(key, TYPE_STRING, value) ? value : defaultValue;
+        return IsValid(key, TYPE_STRING, value) ? value : "";
     }
 
     public static void SetInt(string key, int value)

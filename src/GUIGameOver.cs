@@ -96,8 +96,6 @@ public class GUIGameOver : MonoSingleton<GUIGameOver>
     #region PrivateMethod
     public override void Init()
     {
-        base.Init();
-        _firstRun = SavingData.GetData(SavingData.FIRST_RUN);
     }
     #endregion
 

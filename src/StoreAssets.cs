@@ -10,14 +10,4 @@ public class StoreAssets : IStoreAssets
         "Removes the ads",
         "no_ads",
         new PurchaseWithMarket("no_ads", 0.99));
-
-    public int GetVersion()
-    {
-        return 0;
-    }
-
-    public PurchasableVirtualItem[] GetGoods()
-    {
-        return new PurchasableVirtualItem[] { NO_ADS };
-    }
 }

@@ -20,14 +20,8 @@ public class TweenColorCamera : UITweener
         }
     }
 
-    public Color value
-    {
-        get { return cachedCamera.backgroundColor; }
-        set { cachedCamera.backgroundColor = value; }
-    }
-
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = Color.Lerp(from, to, factor);
+        cachedCamera.backgroundColor = Color.Lerp(from, to, factor);
     }
 }

@@ -20,14 +20,8 @@ public class TweenColortk2d : UITweener
         }
     }
 
-    public Color value
-    {
-        get { return cachedSprite.color; }
-        set { cachedSprite.color = value; }
-    }
-
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = Color.Lerp(from, to, factor);
+        cachedSprite.color = Color.Lerp(from, to, factor);
     }
 }

@@ -21,14 +21,8 @@ public class TweenScale2dtk : UITweener
         }
     }
 
-    public Vector3 value
-    {
-        get { return cachedSprite.scale; }
-        set { cachedSprite.scale = value; }
-    }
-
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = Vector3.Lerp(from, to, factor);
+        cachedSprite.scale = Vector3.Lerp(from, to, factor);
     }
 }

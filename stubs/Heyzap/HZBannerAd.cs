@@ -5,7 +5,6 @@ namespace Heyzap
 {
     public class HZBannerShowOptions
     {
-        public const string POSITION_TOP = "top";
         public const string POSITION_BOTTOM = "bottom";
 
         public string Position = POSITION_BOTTOM;
@@ -20,13 +19,6 @@ namespace Heyzap
             string position = showOptions != null ? showOptions.Position : HZBannerShowOptions.POSITION_BOTTOM;
             _shown = true;
             Console.WriteLine("[ads] banner shown at " + position);
-        }
-
-        public static void Hide()
-        {
-            if (_shown)
-                Console.WriteLine("[ads] banner hidden");
-            _shown = false;
         }
 
         public static void Destroy()

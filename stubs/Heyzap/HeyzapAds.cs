@@ -6,7 +6,6 @@ namespace Heyzap
     public static class HeyzapAds
     {
         public const int FLAG_NO_OPTIONS = 0;
-        public const int FLAG_DISABLE_AUTOMATIC_FETCHING = 1;
 
         public static void Start(string publisherId, int flags)
         {

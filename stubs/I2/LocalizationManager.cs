@@ -2,14 +2,14 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
+using CsvHelper;
 using UnityEngine;
 
 namespace I2.Loc
 {
 	/// <summary>
 	/// Reads I2Languages.csv (next to the assemblies) once, on first use. Header: Key,English,Russian,...
-	/// Cells follow RFC 4180 quoting; the two characters \n in a cell become a newline.
+	/// CsvHelper reads the cells (RFC 4180 quoting); the two characters \n in a cell become a newline.
 	/// </summary>
 	public static class LocalizationManager
 	{
@@ -92,75 +92,25 @@ namespace I2.Loc
 			{
 				return;
 			}
-			List<string[]> rows = ParseCsv(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, FileName)));
-			_languages = new List<string>();
-			for (int i = 1; i < rows[0].Length; i++)
-			{
-				_languages.Add(rows[0][i]);
-			}
 			Dictionary<string, string[]> terms = new Dictionary<string, string[]>();
-			for (int i = 1; i < rows.Count; i++)
+			using (CsvReader csv = CsvReader.FromFile(Path.Combine(AppContext.BaseDirectory, FileName)))
 			{
-				if (rows[i][0] != "")
+				_languages = new List<string>(csv.Headers);
+				_languages.RemoveAt(0);
+				while (csv.Read())
 				{
-					terms[rows[i][0]] = rows[i];
+					string[] row = new string[csv.FieldCount];
+					for (int i = 0; i < row.Length; i++)
+					{
+						row[i] = csv.GetString(i).Replace("\\n", "\n");
+					}
+					if (row[0] != "")
+					{
+						terms[row[0]] = row;
+					}
 				}
 			}
 			_terms = terms;
-		}
-
-		static List<string[]> ParseCsv(string text)
-		{
-			List<string[]> rows = new List<string[]>();
-			List<string> row = new List<string>();
-			StringBuilder cell = new StringBuilder();
-			bool quoted = false;
-			for (int i = 0; i < text.Length; i++)
-			{
-				char c = text[i];
-				if (quoted)
-				{
-					if (c != '"')
-					{
-						cell.Append(c);
-					}
-					else if (i + 1 < text.Length && text[i + 1] == '"')
-					{
-						cell.Append('"');
-						i++;
-					}
-					else
-					{
-						quoted = false;
-					}
-				}
-				else if (c == '"')
-				{
-					quoted = true;
-				}
-				else if (c == ',')
-				{
-					row.Add(cell.ToString().Replace("\\n", "\n"));
-					cell.Length = 0;
-				}
-				else if (c == '\n')
-				{
-					row.Add(cell.ToString().Replace("\\n", "\n"));
-					cell.Length = 0;
-					rows.Add(row.ToArray());
-					row.Clear();
-				}
-				else if (c != '\r')
-				{
-					cell.Append(c);
-				}
-			}
-			if (cell.Length > 0 || row.Count > 0)
-			{
-				row.Add(cell.ToString().Replace("\\n", "\n"));
-				rows.Add(row.ToArray());
-			}
-			return rows;
 		}
 	}
 }

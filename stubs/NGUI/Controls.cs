@@ -24,13 +24,6 @@ public class UIButton : MonoBehaviour
             Collider2D col = GetComponent<Collider2D>();
             return col == null || col.enabled;
         }
-        set
-        {
-            enabled = value;
-            Collider2D col = GetComponent<Collider2D>();
-            if (col != null)
-                col.enabled = value;
-        }
     }
 
     void OnClick()

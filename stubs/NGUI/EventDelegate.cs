@@ -94,16 +94,6 @@ public class EventDelegate
         list.Add(new EventDelegate(callback));
     }
 
-    public static void Add(List<EventDelegate> list, EventDelegate ev)
-    {
-        foreach (EventDelegate del in list)
-        {
-            if (del != null && ReferenceEquals(del.mTarget, ev.mTarget) && del.mMethodName == ev.mMethodName)
-                return;
-        }
-        list.Add(ev);
-    }
-
     public static bool Remove(List<EventDelegate> list, Callback callback)
     {
         for (int i = 0; i < list.Count; i++)

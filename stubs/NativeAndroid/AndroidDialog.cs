@@ -4,8 +4,7 @@ using System;
 public enum AndroidDialogResult
 {
     YES,
-    NO,
-    CLOSED
+    NO
 }
 
 public class AndroidDialog

@@ -13,7 +13,7 @@ public class AndroidNativeUtility : SA.Common.Pattern.Singleton<AndroidNativeUti
     {
         Console.WriteLine("[package] " + packageName + " is not installed");
         if (OnPackageCheckResult != null)
-            OnPackageCheckResult(new AN_PackageCheckResult(packageName, false));
+            OnPackageCheckResult(new AN_PackageCheckResult(false));
     }
 
     public static void OpenAppRatingPage(string url)
@@ -24,13 +24,10 @@ public class AndroidNativeUtility : SA.Common.Pattern.Singleton<AndroidNativeUti
 
 public class AN_PackageCheckResult
 {
-    public string packageName;
-
     readonly bool _isSucceeded;
 
-    public AN_PackageCheckResult(string packageName, bool isSucceeded)
+    public AN_PackageCheckResult(bool isSucceeded)
     {
-        this.packageName = packageName;
         _isSucceeded = isSucceeded;
     }
 

@@ -13,14 +13,6 @@ namespace Opencoding.CommandHandlerSystem
 		static Dictionary<string, MethodInfo> _commands = new Dictionary<string, MethodInfo>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>
-		/// Registered command names, in no particular order.
-		/// </summary>
-		public static IEnumerable<string> Names
-		{
-			get { return _commands.Keys; }
-		}
-
-		/// <summary>
 		/// Keeps the type's static methods, public and private, that carry [CommandHandler].
 		/// </summary>
 		public static void RegisterCommandHandlers(Type type)

@@ -22,9 +22,7 @@ namespace Soomla.Store
         /// </summary>
         public static void BuyItem(string itemId)
         {
-            PurchasableVirtualItem item = SoomlaStore.GetGood(itemId);
-            string name = item != null ? " (" + item.Name + ")" : "";
-            Console.WriteLine("[billing] purchase of " + itemId + name + " was not completed");
+            Console.WriteLine("[billing] purchase of " + itemId + " was not completed");
         }
     }
 }

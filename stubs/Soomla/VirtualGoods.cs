@@ -3,8 +3,6 @@ namespace Soomla.Store
 {
     public interface IStoreAssets
     {
-        int GetVersion();
-        PurchasableVirtualItem[] GetGoods();
     }
 
     public abstract class PurchaseType
@@ -23,12 +21,10 @@ namespace Soomla.Store
 
     public abstract class PurchasableVirtualItem
     {
-        public string Name { get; private set; }
         public string ItemId { get; private set; }
 
-        protected PurchasableVirtualItem(string name, string itemId)
+        protected PurchasableVirtualItem(string itemId)
         {
-            Name = name;
             ItemId = itemId;
         }
     }
@@ -39,7 +35,7 @@ namespace Soomla.Store
     public class LifetimeVG : PurchasableVirtualItem
     {
         public LifetimeVG(string name, string description, string itemId, PurchaseType purchaseType)
-            : base(name, itemId)
+            : base(itemId)
         {
         }
     }

@@ -70,15 +70,7 @@ namespace UnityEngine
             return EngineHost.StartCoroutine(this, routine as IEnumerator, methodName);
         }
 
-        public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, methodName, null); }
-
-        public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, null, routine); }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-                routine._stopped = true;
-        }
+        public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, methodName); }
 
         public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
 
@@ -87,13 +79,9 @@ namespace UnityEngine
             EngineHost.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke() { EngineHost.CancelInvokes(this, null); }
+        public void CancelInvoke() { EngineHost.CancelInvokes(this); }
 
-        public void CancelInvoke(string methodName) { EngineHost.CancelInvokes(this, methodName); }
-
-        public bool IsInvoking() { return EngineHost.IsInvoking(this, null); }
-
-        public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
+        public bool IsInvoking() { return EngineHost.IsInvoking(this); }
     }
 
     public partial class YieldInstruction { }

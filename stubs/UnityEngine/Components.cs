@@ -59,7 +59,7 @@ namespace UnityEngine
         public int height;
     }
 
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3 }
 
     public partial class Texture2D : Texture
     {

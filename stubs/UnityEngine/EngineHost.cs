@@ -306,7 +306,7 @@ namespace UnityEngine
                 {
                     if (b._awoken && b.enabled)
                         Send(b, "OnDisable", new object[0]);
-                    StopCoroutines(b, null, null);
+                    StopCoroutines(b, null);
                 }
             }
             foreach (Transform child in go.transform)
@@ -341,8 +341,8 @@ namespace UnityEngine
                 if (active && b.enabled)
                     Send(b, "OnDisable", new object[0]);
                 Send(b, "OnDestroy", new object[0]);
-                StopCoroutines(b, null, null);
-                CancelInvokes(b, null);
+                StopCoroutines(b, null);
+                CancelInvokes(b);
             }
             c._destroyed = true;
         }
@@ -594,11 +594,11 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string methodName, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
         {
             foreach (Coroutine c in _coroutines)
             {
-                if (c._owner == owner && (methodName == null || c._methodName == methodName) && (routine == null || c._routine == routine))
+                if (c._owner == owner && (methodName == null || c._methodName == methodName))
                     c._stopped = true;
             }
         }
@@ -608,20 +608,20 @@ namespace UnityEngine
             _invokes.Add(new InvokeEntry { Owner = owner, Method = method, Time = _time + delay, Repeat = repeat });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
+        internal static void CancelInvokes(MonoBehaviour owner)
         {
             foreach (InvokeEntry i in _invokes)
             {
-                if (i.Owner == owner && (method == null || i.Method == method))
+                if (i.Owner == owner)
                     i.Cancelled = true;
             }
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        internal static bool IsInvoking(MonoBehaviour owner)
         {
             foreach (InvokeEntry i in _invokes)
             {
-                if (!i.Cancelled && i.Owner == owner && (method == null || i.Method == method))
+                if (!i.Cancelled && i.Owner == owner)
                     return true;
             }
             return false;

@@ -145,7 +145,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Normalize(ex), Normalize(ey), Normalize(ez));
             }
-            set { this = Euler(value); }
         }
 
         static float Normalize(double radians)
@@ -245,10 +244,8 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
 
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int value) { return Math.Abs(value); }
 
         public static float Clamp(float value, float min, float max)
         {

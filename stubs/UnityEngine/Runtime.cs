@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
-using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
@@ -97,12 +96,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
-
-        public static void DeleteKey(string key)
-        {
-            _values.Remove(key);
-            Save();
-        }
 
         public static void DeleteAll()
         {
@@ -207,17 +200,6 @@ namespace UnityEngine
                 callback(true);
         }
 
-        public static void LoadScores(string board, Action<IScore[]> callback)
-        {
-            List<IScore> scores = new List<IScore>();
-            if (_boards.ContainsKey(board))
-            {
-                foreach (long value in _boards[board])
-                    scores.Add(new Score(board, value));
-            }
-            callback(scores.ToArray());
-        }
-
         public static void ShowLeaderboardUI()
         {
             if (_boards.Count == 0)
@@ -230,27 +212,6 @@ namespace UnityEngine
                 Console.WriteLine("[leaderboard] " + board.Key + " best " + best + " of " + board.Value.Count + " scores");
             }
         }
-
-        sealed class Score : IScore
-        {
-            public Score(string board, long value)
-            {
-                leaderboardID = board;
-                this.value = value;
-            }
-
-            public string leaderboardID { get; set; }
-            public long value { get; set; }
-        }
-    }
-}
-
-namespace UnityEngine.SocialPlatforms
-{
-    public partial interface IScore
-    {
-        string leaderboardID { get; set; }
-        long value { get; set; }
     }
 }
 

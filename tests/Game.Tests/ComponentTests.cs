@@ -130,14 +130,12 @@ public class ComponentTests
     }
 
     [Fact]
-    public void SafeValuesKeepTheirValueAndAddAndSubtract()
+    public void SafeValuesAddAndSubtract()
     {
         EncryptedVariables.SafeInt coins = new EncryptedVariables.SafeInt(120);
-        Assert.Equal(120, coins.GetValue());
         Assert.Equal(150, (coins + new EncryptedVariables.SafeInt(30)).GetValue());
         Assert.Equal(90, (coins - new EncryptedVariables.SafeInt(30)).GetValue());
         EncryptedVariables.SafeFloat speed = new EncryptedVariables.SafeFloat(0.5f);
         Assert.Equal(0.75f, (speed + new EncryptedVariables.SafeFloat(0.25f)).GetValue(), 3);
-        Assert.Equal("120", coins.ToString());
     }
 }

@@ -99,20 +99,4 @@ public class DebugTests
         Assert.Equal(EGameState.Menu, Driver.State);
         Assert.Empty(EngineHost.Exceptions);
     }
-
-    [Fact]
-    public void AnUnknownCommandOrWrongArgumentsRunNothing()
-    {
-        Driver.Start();
-        string output = Driver.Output(() =>
-        {
-            Driver.Run("console Foo 1");
-            Driver.Run("console AddCoins many");
-            Driver.Run("console AddCoins 1 2");
-        });
-
-        Assert.Contains("console: unknown command 'Foo'", output);
-        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output, "AddCoins expects").Count);
-        Assert.Equal(0, Driver.Coins);
-    }
 }

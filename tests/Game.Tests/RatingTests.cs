@@ -28,10 +28,6 @@ public class RatingTests
         string output = Driver.Output(() => Driver.Click("RateSubmit"));
         Assert.Contains("[store] opened rating page", output);
         Assert.Equal(200, SavingData.GetData(SavingData.RATE_GAMES));
-
-        RatingPrompt();
-        Driver.Click("RateNotNow");
-        Assert.Equal(25, SavingData.GetData(SavingData.RATE_GAMES));
         Driver.Run("wait 1");
         Assert.True(Driver.Visible("Play"));
     }

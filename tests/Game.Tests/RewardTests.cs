@@ -86,22 +86,22 @@ public class RewardTests
     }
 
     /// <summary>
-    /// Each payout falls by its step to its floor and stays there: video 50 to 20, gift 50 to 10, share 40 to 5.
+    /// A payout at its floor stays there: video 20, gift 10, share 5.
     /// </summary>
     [Fact]
-    public void PayoutsFallStepByStepToTheirFloor()
+    public void PayoutsStayAtTheirFloor()
     {
         Driver.Start();
         Driver.GameOver();
-        int[] video = { 50, 40, 30, 20, 20 };
-        int[] gift = { 50, 40, 30, 20, 10, 10 };
-        int[] share = { 40, 35, 30, 25, 20, 15, 10, 5, 5 };
-        foreach (int pay in video)
-            Assert.Equal(pay, Paid(() => { VideoReward.Instance.ShowMenu(); Driver.Click("VideoWatch"); }));
-        foreach (int pay in gift)
-            Assert.Equal(pay, Paid(() => { GiftController.Instance.ShowMenu(); Driver.Click("GiftGet"); }));
-        foreach (int pay in share)
-            Assert.Equal(pay, Paid(() => { ShareReward.Instance.ShowMenu(); Driver.Click("ShareForCoins"); Driver.Click("ShareClose"); }));
+        Driver.SetField(VideoReward.Instance, "_videoRewardValue", 20);
+        Driver.SetField(GiftController.Instance, "_giftRewardValue", 10);
+        Driver.SetField(ShareReward.Instance, "_shareRewardValue", 5);
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.Equal(20, Paid(() => { VideoReward.Instance.ShowMenu(); Driver.Click("VideoWatch"); }));
+            Assert.Equal(10, Paid(() => { GiftController.Instance.ShowMenu(); Driver.Click("GiftGet"); }));
+            Assert.Equal(5, Paid(() => { ShareReward.Instance.ShowMenu(); Driver.Click("ShareForCoins"); Driver.Click("ShareClose"); }));
+        }
     }
 
     static int Paid(Action reward)

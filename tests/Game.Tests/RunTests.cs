@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Xunit;
 
 public class RunTests
@@ -13,12 +12,13 @@ public class RunTests
         Driver.Turn();
         Assert.Equal(2, GUIController.Instance.Score);
 
-        Driver.Until(() => Driver.State == EGameState.GameOver);
-        Driver.Until(() => Driver.State == EGameState.Menu);
+        string output = Driver.Output(() =>
+        {
+            Driver.Until(() => Driver.State == EGameState.GameOver);
+            Driver.Until(() => Driver.State == EGameState.Menu);
+        });
         Assert.Equal(2, SavingData.GetData(SavingData.BEST_SCORE));
-        long reported = 0;
-        Social.LoadScores(URLS.Instance.GOOPLEPLAY_LEADERBOARD_TEST, scores => reported = scores[scores.Length - 1].value);
-        Assert.Equal(2, reported);
+        Assert.Contains("[leaderboard] " + URLS.Instance.GOOPLEPLAY_LEADERBOARD_TEST + " received 2", output);
 
         Driver.Click("Continue");
         Driver.Run("wait 1");
