@@ -48,7 +48,8 @@ public class EventDelegate
                 null, Type.EmptyTypes, null);
             if (method != null)
             {
-                method.Invoke(mTarget, null);
+                // DoNotWrapExceptions: a handler's exception reaches the engine's log as it was thrown.
+                method.Invoke(mTarget, BindingFlags.DoNotWrapExceptions, null, null, null);
                 return true;
             }
         }
