@@ -4,7 +4,7 @@ public class GUICounter : MonoBehaviour
 {
     private UILabel _label;
 	[SerializeField] private string _format = "{0}";
-    [SerializeField] private string _localizationKey = "EMPTY";
+    [SerializeField] private string _localizationKey = string.Empty;
 
     public string SetFormat
     {

@@ -138,6 +138,7 @@ public class NativeAndroid : MonoSingleton<NativeAndroid>
         string link = "";
 
         AndroidSocialGate.StartShareIntent("TURN", textShare, t, link);
+        Destroy(t);
 
         // Restores the previous target so later rendering is unaffected.
         RenderTexture.active = rt;

@@ -137,6 +137,7 @@ public class NativeIOS : MonoSingleton<NativeIOS>
             // throws FormatException.
             SA.Common.Pattern.Singleton<IOSSocialManager>.Instance.ShareMedia(string.Format(this._locolizedKeyShareNewSkin, MonoSingleton<URLS>.Instance.APPLE_STORE), t);
         }
+        Destroy(t);
 
         RenderTexture.active = rt;
     }

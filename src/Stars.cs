@@ -67,7 +67,7 @@ public class Stars : MonoSingleton<Stars>
         for (int i = 0; i < stars.Length; i++)
         {
             // Look at a random angle in our assigned sector
-            stars[i].rotation = Quaternion.Euler(Vector3.forward * Random.Range(angleStep - _animSettings.angleOffset, angleStep + _animSettings.angleOffset) * i);
+            stars[i].rotation = Quaternion.Euler(Vector3.forward * (angleStep * i + Random.Range(-_animSettings.angleOffset, _animSettings.angleOffset)));
 
             // Push outwards by a random distance
             offsets[i] = stars[i].up * Random.Range(_animSettings.initialDist - _animSettings.distOffset, _animSettings.initialDist + _animSettings.distOffset);

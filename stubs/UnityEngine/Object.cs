@@ -54,6 +54,9 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)EngineHost.Clone(original); }
 
+        /// <summary>Frees an asset the game made, such as a texture; it equals null from then on.</summary>
+        public static void Destroy(Object obj) { obj._destroyed = true; }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (Component c in EngineHost.LiveComponents())

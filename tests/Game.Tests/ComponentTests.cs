@@ -59,6 +59,18 @@ public class ComponentTests
     }
 
     [Fact]
+    public void ACounterLeftWithoutAKeyShowsItsSetFormat()
+    {
+        Driver.Start();
+        GameObject go = new GameObject("Counter");
+        go.AddComponent<UILabel>();
+        GUICounter counter = go.AddComponent<GUICounter>();
+        counter.SetFormat = "{0}/{1}";
+        counter.SetText(3, 5);
+        Assert.Equal("3/5", go.GetComponent<UILabel>().text);
+    }
+
+    [Fact]
     public void InterfaceEffectsStarsFlickerComboMarksAndTheFpsLabel()
     {
         Driver.Start();
