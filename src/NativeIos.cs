@@ -45,10 +45,10 @@ public class NativeIOS : MonoSingleton<NativeIOS>
 
         // After this the fields hold translated text, so a second Init would look the text up as a
         // key.
-        this._openFacebookTitle = I2.Loc.ScriptLocalization.Get(this._openFacebookTitle);
-        this._openFacebookMessage = I2.Loc.ScriptLocalization.Get(this._openFacebookMessage);
-        this._locolizedKeyShareHiScore = I2.Loc.ScriptLocalization.Get(this._locolizedKeyShareHiScore);
-        this._locolizedKeyShareNewSkin = I2.Loc.ScriptLocalization.Get(this._locolizedKeyShareNewSkin);
+        _openFacebookTitle = I2.Loc.ScriptLocalization.Get(_openFacebookTitle);
+        _openFacebookMessage = I2.Loc.ScriptLocalization.Get(_openFacebookMessage);
+        _locolizedKeyShareHiScore = I2.Loc.ScriptLocalization.Get(_locolizedKeyShareHiScore);
+        _locolizedKeyShareNewSkin = I2.Loc.ScriptLocalization.Get(_locolizedKeyShareNewSkin);
     }
 
     private void onDialogClose(IOSDialogResult result)
@@ -68,9 +68,9 @@ public class NativeIOS : MonoSingleton<NativeIOS>
     IOSDialog _dialog;    
 
     /// <summary>
-    /// Ìåòîä äëÿ îòêðûòèÿ äèàëîãîâîãî îêíà îòêðûòèÿ ôåéñáóêà
+    /// Метод для открытия диалогового окна открытия фейсбука
     /// </summary>
-    /// <param name="callback">Êîëáýê, ïðèõîäèò òðóå åñëè íàæàëè äèàëîã äà</param>
+    /// <param name="callback">Колбэк, приходит труе если нажали диалог да</param>
     public void RequestOpenFacebook(Callback callback)
     {
         // Only shows the dialog and stores the callback; opening the page is left to OpenFacebook.
@@ -81,7 +81,7 @@ public class NativeIOS : MonoSingleton<NativeIOS>
     }
 
     /// <summary>
-    /// Ìåòîä äëÿ îòêðûòèÿ ÔÁ
+    /// Метод для открытия ФБ
     /// </summary>
     public void OpenFacebook(string url, string urlAlternative)
     {
@@ -109,33 +109,31 @@ public class NativeIOS : MonoSingleton<NativeIOS>
     /// </summary>
     public void ShareMedia(bool hiScore)
     {
-        // Ñîõðàíÿåì òåêóùèé RT
+        // Сохраняем текущий RT
         RenderTexture rt = RenderTexture.active;
 
-        // Óñòàíàâëèâàåì íóæíûé RT
+        // Устанавливаем нужный RT
         RenderTexture.active = _shareTexture;
         
-        // äåëàåì òåêñò èç òåêóùåãî RT
+        // делаем текст из текущего RT
         Texture2D t = new Texture2D(_shareTexture.width, _shareTexture.height, TextureFormat.RGB24, false);
         
-        // ×èòàåì ïèêñåëè
+        // Читаем пиксели
         t.ReadPixels(new Rect(0, 0, _shareTexture.width, _shareTexture.height), 0, 0);
 
-        // Ïðèìåíÿåì
+        // Применяем
         t.Apply();
-
-        string textShare = string.Format(hiScore ? _locolizedKeyShareHiScore : _locolizedKeyShareNewSkin ,MonoSingleton<GUIController>.Instance.Score, MonoSingleton<URLS>.Instance.APPLE_STORE);
 
         if (hiScore)
         {
             // The high-score text gets the score as {0} and the store link as {1}.
-            SA.Common.Pattern.Singleton<IOSSocialManager>.Instance.ShareMedia(string.Format(this._locolizedKeyShareHiScore,MonoSingleton<GUIController>.Instance.Score, MonoSingleton<URLS>.Instance.APPLE_STORE), t);
+            SA.Common.Pattern.Singleton<IOSSocialManager>.Instance.ShareMedia(string.Format(_locolizedKeyShareHiScore,MonoSingleton<GUIController>.Instance.Score, MonoSingleton<URLS>.Instance.APPLE_STORE), t);
         }
         else
         {
             // The new-skin text gets only the store link, as {0}; a translation that uses {1}
             // throws FormatException.
-            SA.Common.Pattern.Singleton<IOSSocialManager>.Instance.ShareMedia(string.Format(this._locolizedKeyShareNewSkin, MonoSingleton<URLS>.Instance.APPLE_STORE), t);
+            SA.Common.Pattern.Singleton<IOSSocialManager>.Instance.ShareMedia(string.Format(_locolizedKeyShareNewSkin, MonoSingleton<URLS>.Instance.APPLE_STORE), t);
         }
         Destroy(t);
 

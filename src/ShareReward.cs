@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Share-for-coins panel. Each paid share lowers the next payout by _shareRewardStep, kept between
@@ -7,7 +8,7 @@ using UnityEngine;
 public class ShareReward : MonoSingleton<ShareReward>
 {
     [SerializeField]
-    [HeavyDutyInspector.CommentAttribute("Твинальфа контейнера", HeavyDutyInspector.CommentType.Info, 0)]
+    [HeavyDutyInspector.Comment("Твинальфа контейнера", HeavyDutyInspector.CommentType.Info)]
     private TweenAlpha _taMainPanel;
     [SerializeField]
     private GameObject _gameobjectShareTexture;
@@ -35,79 +36,79 @@ public class ShareReward : MonoSingleton<ShareReward>
     public override void Init()
     {
         base.Init();
-        this._particleSystem = this._particlesTransform.GetComponent<ParticleSystem>();
+        _particleSystem = _particlesTransform.GetComponent<ParticleSystem>();
         // With nothing saved, the first share pays the maximum, which is 40 by default.
-        this._shareRewardValue = EncryptedPlayerPrefs.GetInt("ShareReward", _shareRewardMax);
+        _shareRewardValue = EncryptedPlayerPrefs.GetInt("ShareReward", _shareRewardMax);
     }
 
     public void ShowMenu()
     {
         // Set here and cleared in HideMenu, so a share callback that arrives after the panel has
         // closed pays nothing.
-        this.isReward = true;
-        this._labelAfterPrice.alpha = 0f;
-        this._widgetAfterContainer.alpha = 0f;
+        isReward = true;
+        _labelAfterPrice.alpha = 0f;
+        _widgetAfterContainer.alpha = 0f;
         // Both labels show the same amount. The "after" label stays hidden until the reward
         // animation plays.
-        this._labelBeforePrice.text = this._labelAfterPrice.text = string.Format("+{0}", this._shareRewardValue);
-        this._gameobjectShareTexture.SetActive(true);
-        this._gameobjectCaptionTexture.SetActive(true);
-        this._taMainPanel.PlayForward();
+        _labelBeforePrice.text = _labelAfterPrice.text = string.Format("+{0}", _shareRewardValue);
+        _gameobjectShareTexture.SetActive(true);
+        _gameobjectCaptionTexture.SetActive(true);
+        _taMainPanel.PlayForward();
     }
 
     public void HideMenu()
     {
-        this.isReward = false;
-        this._taMainPanel.PlayReverse();
+        isReward = false;
+        _taMainPanel.PlayReverse();
     }
 
     public void GetShareReward()
     {
         MonoSingleton<AdsController>.Instance.KetchappSquareHide();
-        this._gameobjectShareTexture.SetActive(false);
-        this._labelAfterPrice.alpha = 0f;
-        this._widgetAfterContainer.alpha = 0f;
+        _gameobjectShareTexture.SetActive(false);
+        _labelAfterPrice.alpha = 0f;
+        _widgetAfterContainer.alpha = 0f;
         MonoSingleton<ShareController>.Instance.ShowShare(RewardShare, false, true);
     }
 
     private void RewardShare(bool reward)
     {
-        if (this.isReward)
+        if (isReward)
         {
-            StartCoroutine(this.RewardShareAction());
+            StartCoroutine(RewardShareAction());
         }
     }
 
-    private System.Collections.IEnumerator RewardShareAction()
+    private IEnumerator RewardShareAction()
     {
-        this._gameobjectCaptionTexture.SetActive(false);
+        _gameobjectCaptionTexture.SetActive(false);
         yield return new WaitForSeconds(0.25f);
-        this._widgetAfterContainer.alpha = 1f;
+        _widgetAfterContainer.alpha = 1f;
         MonoSingleton<SoundController>.Instance.PlayClip(13);
         yield return new WaitForSeconds(1.4f);
         MonoSingleton<SoundController>.Instance.PlayClip(14);
-        this.ParticleRun();
-        this._widgetAfterContainer.alpha = 0f;
-        this._labelAfterPrice.alpha = 1f;
-        this._labelAfterPrice.GetComponent<TweenScale>().ResetToBeginning();
-        this._labelAfterPrice.GetComponent<TweenScale>().PlayForward();
-        this._labelAfterPrice.GetComponent<TweenAlpha>().ResetToBeginning();
-        this._labelAfterPrice.GetComponent<TweenAlpha>().PlayForward();
+        ParticleRun();
+        _widgetAfterContainer.alpha = 0f;
+        _labelAfterPrice.alpha = 1f;
+        _labelAfterPrice.GetComponent<TweenScale>().ResetToBeginning();
+        _labelAfterPrice.GetComponent<TweenScale>().PlayForward();
+        _labelAfterPrice.GetComponent<TweenAlpha>().ResetToBeginning();
+        _labelAfterPrice.GetComponent<TweenAlpha>().PlayForward();
         yield return new WaitForSeconds(0.2f);
         // Coins are added 0.2 s after the label animation starts, so the balance rises while the
         // amount pops up.
-        MonoSingleton<GUIController>.Instance.AddCoins(this._shareRewardValue, false);
+        MonoSingleton<GUIController>.Instance.AddCoins(_shareRewardValue, false);
         MonoSingleton<GUIGameOver>.Instance.SetInfoSkin();
         // With the defaults the payout goes 40, 35, 30 and so on down to 5, then stays at 5.
-        this._shareRewardValue = Mathf.Clamp(this._shareRewardValue - this._shareRewardStep, this._shareRewardMin, this._shareRewardMax);
-        SavingData.SetData("ShareReward", this._shareRewardValue);
+        _shareRewardValue = Mathf.Clamp(_shareRewardValue - _shareRewardStep, _shareRewardMin, _shareRewardMax);
+        SavingData.SetData("ShareReward", _shareRewardValue);
     }
 
     public void ParticleRun()
     {
         // Clearing first restarts the burst instead of adding to particles still alive from an
         // earlier reward.
-        this._particleSystem.Clear();
-        this._particleSystem.Play();
+        _particleSystem.Clear();
+        _particleSystem.Play();
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Share panel without a coin payout. A finished share only brings the share texture back.
@@ -6,7 +7,7 @@ using UnityEngine;
 public class ShareSimple : MonoSingleton<ShareSimple>
 {
     [SerializeField]
-    [HeavyDutyInspector.CommentAttribute("Твинальфа контейнера", HeavyDutyInspector.CommentType.Info, 0)]
+    [HeavyDutyInspector.Comment("Твинальфа контейнера", HeavyDutyInspector.CommentType.Info)]
     private TweenAlpha _taMainPanel;
     [SerializeField]
     private GameObject _gameobjectShareTexture;
@@ -20,20 +21,20 @@ public class ShareSimple : MonoSingleton<ShareSimple>
 
     public void ShowMenu()
     {
-        this._gameobjectShareTexture.SetActive(true);
-        this._gameobjectCaptionTexture.SetActive(true);
-        this._taMainPanel.PlayForward();
+        _gameobjectShareTexture.SetActive(true);
+        _gameobjectCaptionTexture.SetActive(true);
+        _taMainPanel.PlayForward();
     }
 
     public void HideMenu()
     {
-        this._taMainPanel.PlayReverse();
+        _taMainPanel.PlayReverse();
     }
 
     public void GetShareReward()
     {
         MonoSingleton<AdsController>.Instance.KetchappSquareHide();
-        this._gameobjectShareTexture.SetActive(false);
+        _gameobjectShareTexture.SetActive(false);
         MonoSingleton<ShareController>.Instance.ShowShare(RewardShare, false, true);
     }
 
@@ -51,14 +52,14 @@ public class ShareSimple : MonoSingleton<ShareSimple>
     private void RewardShare(bool reward)
     {
         // Starts the same sequence whatever result flag the share reports.
-        StartCoroutine(this.RewardShareAction());
+        StartCoroutine(RewardShareAction());
     }
 
-    private System.Collections.IEnumerator RewardShareAction()
+    private IEnumerator RewardShareAction()
     {
         // The caption goes away and the share image returns 0.25 s later.
-        this._gameobjectCaptionTexture.SetActive(false);
+        _gameobjectCaptionTexture.SetActive(false);
         yield return new WaitForSeconds(0.25f);
-        this._gameobjectShareTexture.SetActive(true);
+        _gameobjectShareTexture.SetActive(true);
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Watch-a-video panel. Each completed video lowers the next payout by _videoRewardStep, kept
@@ -7,7 +8,7 @@ using UnityEngine;
 public class VideoReward : MonoSingleton<VideoReward>
 {
     [SerializeField]
-    [HeavyDutyInspector.CommentAttribute("Твинальфа контейнера", HeavyDutyInspector.CommentType.Info, 0)]
+    [HeavyDutyInspector.Comment("Твинальфа контейнера", HeavyDutyInspector.CommentType.Info)]
     private TweenAlpha _taMainPanel;
     [SerializeField]
     private GameObject _gameobjectEarnButton;
@@ -42,30 +43,30 @@ public class VideoReward : MonoSingleton<VideoReward>
     {
         base.Init();
         // With nothing saved, the first video pays the maximum, 50 by default.
-        this._videoRewardValue = EncryptedPlayerPrefs.GetInt("VideoReward", _videoRewardMax);
-        this._earnVideoButtonTweenScale = this._earnVideoButtonTransform.GetComponent<TweenScale>();
-        this._labelAfterPricetTweenScale = this._labelAfterPrice.GetComponent<TweenScale>();
-        this._labelAfterPricetTweenAlpha = this._labelAfterPrice.GetComponent<TweenAlpha>();
-        this._particleSystem = this._particlesTransform.GetComponent<ParticleSystem>();
+        _videoRewardValue = EncryptedPlayerPrefs.GetInt("VideoReward", _videoRewardMax);
+        _earnVideoButtonTweenScale = _earnVideoButtonTransform.GetComponent<TweenScale>();
+        _labelAfterPricetTweenScale = _labelAfterPrice.GetComponent<TweenScale>();
+        _labelAfterPricetTweenAlpha = _labelAfterPrice.GetComponent<TweenAlpha>();
+        _particleSystem = _particlesTransform.GetComponent<ParticleSystem>();
     }
 
     public void ShowMenu()
     {
-        this._videoInView = false;
-        this._labelAfterPrice.alpha = 0f;
-        this._widgetAfterContainer.alpha = 0f;
-        this._widgetNoResult.value = 0f;
+        _videoInView = false;
+        _labelAfterPrice.alpha = 0f;
+        _widgetAfterContainer.alpha = 0f;
+        _widgetNoResult.value = 0f;
         // The earn-again button starts at zero scale and is scaled in only after a reward, and
         // only when another video is ready.
-        this._earnVideoButtonTransform.localScale = Vector3.zero;
-        this._labelBeforePrice.text = this._labelReBeforePrice.text = this._labelAfterPrice.text = string.Format("+{0}", this._videoRewardValue);
-        this._gameobjectEarnButton.SetActive(true);
-        this._taMainPanel.PlayForward();
+        _earnVideoButtonTransform.localScale = Vector3.zero;
+        _labelBeforePrice.text = _labelReBeforePrice.text = _labelAfterPrice.text = string.Format("+{0}", _videoRewardValue);
+        _gameobjectEarnButton.SetActive(true);
+        _taMainPanel.PlayForward();
     }
 
     public void HideMenu()
     {
-        this._taMainPanel.PlayReverse();
+        _taMainPanel.PlayReverse();
     }
 
     /// <summary>
@@ -73,75 +74,75 @@ public class VideoReward : MonoSingleton<VideoReward>
     /// </summary>
     public void ShowVideoReward()
     {
-        MonoSingleton<AdsController>.Instance.ShowVideoReward(this.AfterVideoReward);
+        MonoSingleton<AdsController>.Instance.ShowVideoReward(AfterVideoReward);
     }
 
     public void AfterVideoReward(bool reward)
     {
         // Hidden at once on either outcome, so it cannot start a second video during the result
         // animation.
-        this._gameobjectEarnButton.SetActive(false);
+        _gameobjectEarnButton.SetActive(false);
         if (reward)
         {
             // Only a completed video resets the interstitial counter.
             MonoSingleton<GUIGameOver>.Instance.ResetInterstetialCounter();
-            StartCoroutine(this.VideoRewardAction());
+            StartCoroutine(VideoRewardAction());
         }
         else
         {
-            StartCoroutine(this.AfterVideoIncomplete());
+            StartCoroutine(AfterVideoIncomplete());
         }
     }
 
-    private System.Collections.IEnumerator VideoRewardAction()
+    private IEnumerator VideoRewardAction()
     {
         MonoSingleton<GUIGameOver>.Instance.HideAllButtons(true);
-        this._widgetAfterContainer.alpha = 1f;
+        _widgetAfterContainer.alpha = 1f;
         MonoSingleton<SoundController>.Instance.PlayClip(13);
         yield return new WaitForSeconds(1.4f);
         MonoSingleton<SoundController>.Instance.PlayClip(14);
-        this.PartyclesRun();
-        this._widgetAfterContainer.alpha = 0f;
-        this._labelAfterPrice.alpha = 1f;
-        this._labelAfterPricetTweenScale.ResetToBeginning();
-        this._labelAfterPricetTweenScale.PlayForward();
-        this._labelAfterPricetTweenAlpha.ResetToBeginning();
-        this._labelAfterPricetTweenAlpha.PlayForward();
+        PartyclesRun();
+        _widgetAfterContainer.alpha = 0f;
+        _labelAfterPrice.alpha = 1f;
+        _labelAfterPricetTweenScale.ResetToBeginning();
+        _labelAfterPricetTweenScale.PlayForward();
+        _labelAfterPricetTweenAlpha.ResetToBeginning();
+        _labelAfterPricetTweenAlpha.PlayForward();
         yield return new WaitForSeconds(0.2f);
-        MonoSingleton<GUIController>.Instance.AddCoins(this._videoRewardValue, false);
+        MonoSingleton<GUIController>.Instance.AddCoins(_videoRewardValue, false);
         MonoSingleton<GUIGameOver>.Instance.SetInfoSkin();
         // With the defaults the payout goes 50, 40, 30, 20, then stays at 20.
-        this._videoRewardValue = Mathf.Clamp(this._videoRewardValue - this._videoRewardStep, this._videoRewardMin, this._videoRewardMax);
-        SavingData.SetData("VideoReward", this._videoRewardValue);
+        _videoRewardValue = Mathf.Clamp(_videoRewardValue - _videoRewardStep, _videoRewardMin, _videoRewardMax);
+        SavingData.SetData("VideoReward", _videoRewardValue);
         // 0.2 s has already passed since the alpha tween started, so this resumes at the tween's
         // delay. A delay of 0.2 s or less gives no real wait.
-        yield return new WaitForSeconds(this._labelAfterPricetTweenAlpha.delay - 0.2f);
-        this._videoInView = false;
+        yield return new WaitForSeconds(_labelAfterPricetTweenAlpha.delay - 0.2f);
+        _videoInView = false;
         if (MonoSingleton<AdsController>.Instance.CheckVideoReward())
         {
-            this._earnVideoButtonTweenScale.ResetToBeginning();
-            this._earnVideoButtonTweenScale.PlayForward();
+            _earnVideoButtonTweenScale.ResetToBeginning();
+            _earnVideoButtonTweenScale.PlayForward();
         }
         MonoSingleton<GUIGameOver>.Instance.ShowAllButtons(false);
         yield return new WaitForSeconds(0.2f);
         // The labels take the lowered value only now, after the "+N" for this reward has been
         // shown.
-        this._labelBeforePrice.text = this._labelReBeforePrice.text = this._labelAfterPrice.text = string.Format("+{0}", this._videoRewardValue);
+        _labelBeforePrice.text = _labelReBeforePrice.text = _labelAfterPrice.text = string.Format("+{0}", _videoRewardValue);
     }
 
     public void PartyclesRun()
     {
-        this._particleSystem.Clear();
-        this._particleSystem.Play();
+        _particleSystem.Clear();
+        _particleSystem.Play();
     }
 
-    private System.Collections.IEnumerator AfterVideoIncomplete()
+    private IEnumerator AfterVideoIncomplete()
     {
         MonoSingleton<GUIGameOver>.Instance.ShowAllButtons(true);
-        this._widgetNoResult.PlayForward();
+        _widgetNoResult.PlayForward();
         yield return new WaitForSeconds(2.5f);
-        this._widgetNoResult.PlayReverse();
+        _widgetNoResult.PlayReverse();
         yield return new WaitForSeconds(0.5f);
-        this._gameobjectEarnButton.SetActive(true);
+        _gameobjectEarnButton.SetActive(true);
     }
 }
