@@ -41,7 +41,7 @@ public class AdsController : MonoSingleton<AdsController>
         _titleAdsNoAvailable = string.Empty;
         _messageAdsNoAvailable = "ADS NO AVAILABLE";
 
-        GetSquarePosition();
+        SetSquarePosition();
         InitHeyzapAds();
     }
 
@@ -78,7 +78,7 @@ public class AdsController : MonoSingleton<AdsController>
         KetchappPromo.FetchKetchappSquare();
     }
 
-    void GetSquarePosition()
+    void SetSquarePosition()
     {
         // The square shows in the middle of the screen.
         xPosKetchappSquare = Screen.width * 0.5f;

@@ -64,9 +64,9 @@ public class HeroSkinManager : MonoSingleton<HeroSkinManager>
         }
     }	
 
-	public void SetSprite(int spriteName)
+	public void SetSprite(int skinNumber)
 	{
-		_currentSkin = spriteName;
+		_currentSkin = skinNumber;
 		// This index, not the rotating _numberSkin, is what every blink restores at its end.
 		_heroBodySpriteRenderer.sprite = _skins[_currentSkin];			
 	}	
@@ -80,7 +80,6 @@ public class HeroSkinManager : MonoSingleton<HeroSkinManager>
 	}
 	IEnumerator BlinkHero()
 	{
-		int counter = 35;
 		while(_counterRepeat > 0)
 		{			
 			// Needs at least 36 entries in _skins; each repeat lasts two _multiBlinkDelay waits.

@@ -563,8 +563,7 @@ public class SkinManagerNGUI : MonoSingleton<SkinManagerNGUI> {
 
     public bool CheckNewSkinAfterAddGold()
     {
-        bool result = CheckNewSkin();
-       return result;
+        return CheckNewSkin();
     }
 
     public bool OpenAllSkins()
@@ -599,13 +598,13 @@ public class SkinManagerNGUI : MonoSingleton<SkinManagerNGUI> {
         int counter = 0;
         do
         {
-            int num = Random.Range(0, _totalSkins);
-            if (_openSkins[num] == 0)
+            int randomSkin = Random.Range(0, _totalSkins);
+            if (_openSkins[randomSkin] == 0)
             {
-                number = num;
+                number = randomSkin;
                 foreach (int sbuttonnum in _specialButtonsNumber)
                 {
-                    if (sbuttonnum == num)
+                    if (sbuttonnum == randomSkin)
                     {
                         number = -1;
                         break;
@@ -631,9 +630,9 @@ public class SkinManagerNGUI : MonoSingleton<SkinManagerNGUI> {
                 bool find = false;
                 if (_openSkins[i] > 0)
                 {
-                    foreach (var opensk in _specialButtonsNumber)
+                    foreach (var specialSkin in _specialButtonsNumber)
                     {
-                        if (opensk == i)
+                        if (specialSkin == i)
                         {
                             find = true;
                             break;
