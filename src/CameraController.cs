@@ -92,15 +92,15 @@ public class CameraController : MonoSingleton<CameraController>
         _tweenColorCamera = _transform.GetChild(0).GetComponent<TweenColorCamera>();
         // From and to are the same saved colour, so the tween holds a steady background with no
         // fade at startup. The saved index must fall inside _backgroundColors.
-        _tweenColorCamera.@from = _tweenColorCamera.to =
+        _tweenColorCamera.from = _tweenColorCamera.to =
             ColorManager.Instance._backgroundColors[SavingData.GetData("EnvironmentColor")];
         _tweenColorCamera.PlayForward();
 
         // The fades start from the camera colour so that later ChangeColor fades begin from a
         // matching colour.
-        _fade1TweenColor.@from = _fade1TweenColor.to = _tweenColorCamera.from;
+        _fade1TweenColor.from = _fade1TweenColor.to = _tweenColorCamera.from;
         _fade1TweenColor.PlayForward();
-        _fade2TweenColor.@from = _fade2TweenColor.to = _tweenColorCamera.from;
+        _fade2TweenColor.from = _fade2TweenColor.to = _tweenColorCamera.from;
         _fade2TweenColor.PlayForward();
         GUIColorize.Instance.ChangeColor(_tweenColorCamera.from);
     }
@@ -200,16 +200,16 @@ public class CameraController : MonoSingleton<CameraController>
             _currentColor = color;
             // Each fade begins at the previous target colour, not at the colour currently on
             // screen.
-            _tweenColorCamera.@from = _tweenColorCamera.to;
+            _tweenColorCamera.from = _tweenColorCamera.to;
             _tweenColorCamera.to = ColorManager.Instance._backgroundColors[color];
             _tweenColorCamera.ResetToBeginning();
             _tweenColorCamera.PlayForward();
 
-            _fade1TweenColor.@from = _fade1TweenColor.to;
+            _fade1TweenColor.from = _fade1TweenColor.to;
             _fade1TweenColor.to = ColorManager.Instance._backgroundColors[color];
             _fade1TweenColor.ResetToBeginning();
             _fade1TweenColor.PlayForward();
-            _fade2TweenColor.@from = _fade2TweenColor.to;
+            _fade2TweenColor.from = _fade2TweenColor.to;
             _fade2TweenColor.to = ColorManager.Instance._backgroundColors[color];
             _fade2TweenColor.ResetToBeginning();
             _fade2TweenColor.PlayForward();

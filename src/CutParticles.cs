@@ -42,9 +42,7 @@ public class CutParticles : MonoBehaviour
 		_particleSystem.Clear ();
 
 		// colorParticles must be a valid index into _heroColor.
-		Color mColor=ColorManager.Instance._heroColor [colorParticles];
-
-		_material.color=mColor;
+		_material.color=ColorManager.Instance._heroColor [colorParticles];
 
         _poolNumber = poolNumber;
         StartCoroutine(DespawnCoroutine());

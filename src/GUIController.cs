@@ -546,7 +546,7 @@ public class GUIController : MonoSingleton<GUIController>
 
 	public void OnHopticSwitch()
 	{
-        SavingData.SetData("HopticEffet", !_hopticToggle.value ? 0 : 1);
+        SavingData.SetData("HopticEffet", _hopticToggle.value ? 1 : 0);
 	}
 
 	public void OnOpenHophophop()

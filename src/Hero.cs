@@ -698,7 +698,6 @@ public class Hero : MonoSingleton<Hero>
 	}
 
 	//─ стандартный метод смены направления 
-	// STEP-2
 	public void SwitchDirection()
 	{
 		if(!_enableSwitchDirection)

@@ -135,9 +135,8 @@ public class NativeAndroid : MonoSingleton<NativeAndroid>
 
         // Both keys are formatted with the score as {0} and the store link as {1}.
         string textShare = string.Format(hiScore ? _locolizedKeyShareHiScore : _locolizedKeyShareNewSkin, MonoSingleton<GUIController>.Instance.Score, MonoSingleton<URLS>.Instance.APPLE_STORE);
-        string link = "";
 
-        AndroidSocialGate.StartShareIntent("TURN", textShare, t, link);
+        AndroidSocialGate.StartShareIntent("TURN", textShare, t, "");
         Destroy(t);
 
         // Restores the previous target so later rendering is unaffected.

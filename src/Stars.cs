@@ -53,7 +53,7 @@ public class Stars : MonoSingleton<Stars>
 
     Transform CreateStar()
     {
-        Transform star = Instantiate(_starPrefab) as Transform;
+        Transform star = Instantiate(_starPrefab);
         star.parent = transform;
         star.localScale = Vector3.one;
         return star;

@@ -430,9 +430,7 @@ public class WorldManager : MonoSingleton<WorldManager>
 	/// </summary>
 	public void Reset()
 	{
-		List<PoolElement> elements;
-		elements = PoolCollection.GetPool(0).PoolElements;
-		foreach (var element in elements)
+		foreach (var element in PoolCollection.GetPool(0).PoolElements)
 		{
 			element._transform.localPosition = new Vector3(1000, 1000, 1000);
 		}
